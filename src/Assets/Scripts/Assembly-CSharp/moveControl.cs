@@ -1,0 +1,175 @@
+using UnityEngine;
+
+public class moveControl : MonoBehaviour
+{
+    public delegate void Callback(float speed, bool off);
+
+    public Callback cb;
+    private float TargetX;
+    private float TargetY;
+    public float directionX;
+    public float directionY;
+    private float perSecond;
+    private tk2dCameraAnchor mem;
+    public tk2dCamera cam;
+
+    // Use this for initialization
+    void Start()
+    {
+        mem = GetComponent<tk2dCameraAnchor>();
+
+        if(cam != null && cam.ScaledResolution.y < 1000)
+        {
+            Transform menus = transform.GetChild(0);
+            Transform child;
+            for (int i = 0; i < menus.childCount; i++)
+            {
+                child = menus.GetChild(i);
+                if (child.localPosition.y < -300)
+                {
+                    child.Translate(0, 20, 0);
+                }
+                if(child.localPosition.y < -600)
+                {
+                    child.Translate(0, 20, 0);
+                }
+            }
+        }
+    }
+
+    public void setActive(bool active)
+    {
+        if (mem == null)
+        {
+            mem = GetComponent<tk2dCameraAnchor>();
+        }
+        if (active == false)
+        {
+            mem.SendMessage("putBack", SendMessageOptions.DontRequireReceiver);
+            Transform tran = transform.FindChild("zTopMenuHolder");
+            if (tran != null)
+            {
+                Transform tranch = tran.FindChild("Right/Coin");
+                tranch.GetComponent<tk2dSprite>().spriteId = 35;
+                tranch.GetComponent<tk2dButton>().enabled = true;
+                tranch = tran.FindChild("Title");
+                tranch.GetComponent<tk2dTextMesh>().scale = Vector3.one;
+
+                tran.gameObject.SetActive(false);
+                tran.parent = null;
+                MenuManager.topMenus.Push(tran);
+            }
+        }
+        mem.gameObject.SetActive(active);
+    }
+
+    public void setPosition(float x, float y, bool resetCallback = true)
+    {
+        perSecond = 0;
+        mem.offset.x = (x);
+        mem.offset.y = (y);
+        directionX = 0;
+        directionY = 0;
+        if (resetCallback)
+        {
+            cb = null;
+        }
+    }
+
+    public void settarget(float x, float y, float speed)
+    {
+        TargetX = x;
+        TargetY = y;
+        if (x - mem.offset.x > -0.1f && x - mem.offset.x < 0.1f)
+        {
+            directionX = 0;
+        }
+        else
+        {
+            directionX = Mathf.Sign(x - mem.offset.x);
+        }
+        if (y - mem.offset.y > -0.1f && y - mem.offset.y < 0.1f)
+        {
+            directionY = 0;
+        }
+        else
+        {
+            directionY = Mathf.Sign(y - mem.offset.y);
+        }
+        perSecond = speed;
+    }
+
+    public void setinactive(float speed, bool off)
+    {
+        setActive(false);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (perSecond > 0)
+        {
+            float distance = Time.deltaTime * perSecond;
+            if (directionX > 0.1f)
+            {
+                mem.offset.x += directionX * distance;
+                if (mem.offset.x > TargetX)
+                {
+                    mem.offset.x = TargetX;
+                    directionX = 0;
+                    if (cb != null)
+                    {
+                        cb(perSecond, true);
+                        cb = null;
+                    }
+                    perSecond = 0;
+                }
+            }
+            if (directionX < -0.1f)
+            {
+                mem.offset.x += directionX * distance;
+                if (mem.offset.x < TargetX)
+                {
+                    mem.offset.x = TargetX;
+                    directionX = 0;
+                    if (cb != null)
+                    {
+                        cb(perSecond, true);
+                        cb = null;
+                    }
+                    perSecond = 0;
+                }
+            }
+            if (directionY > 0.1f)
+            {
+                mem.offset.y += directionY * distance;
+                if (mem.offset.y > TargetY)
+                {
+                    mem.offset.y = TargetY;
+                    directionY = 0;
+                    if (cb != null)
+                    {
+                        cb(perSecond, true);
+                        cb = null;
+                    }
+                    perSecond = 0;
+                }
+            }
+            if (directionY < -0.1f)
+            {
+                mem.offset.y += directionY * distance;
+                if (mem.offset.y < TargetY)
+                {
+                    mem.offset.y = TargetY;
+                    directionY = 0;
+                    if (cb != null)
+                    {
+                        cb(perSecond, true);
+                        cb = null;
+                    }
+                    perSecond = 0;
+                }
+            }
+        }
+    }
+}

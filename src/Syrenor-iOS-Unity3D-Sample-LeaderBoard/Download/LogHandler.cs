@@ -1,0 +1,16 @@
+using UnityEngine;
+public class LogHandler : MonoBehaviour {
+	string path;
+
+	public LogHandler()
+	{
+		
+	}
+
+	void Awake () {
+
+	}
+
+	void logMessage(string condition,string stackTrace,LogType type){
+	}
+}

@@ -135,7 +135,7 @@ public partial class StatsManager : MonoBehaviour
             if (!this.dialog.gameObject.activeSelf)
             {
                 MenuManager.menus targetMenu = this.missionManager.mission[index].getTargetMenu();
-                if (targetMenu != MenuManager.menus.ERROR_MENU)
+                if (targetMenu != MenuManager.menus.none)
                 {
                     string hintText = this.missionManager.mission[index].getHintText();
                     if (hintText != string.Empty)

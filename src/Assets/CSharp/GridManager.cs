@@ -2407,7 +2407,7 @@ public class GridManager : MonoBehaviour {
                 player.updateTrail();
                 if (Input.GetKey(KeyCode.Menu) && !lastMenu || Input.GetKey(KeyCode.Escape) && !lastEsc)
                 {
-                    if (menuManager.activeMenu == MenuManager.menus.gameScene) pauseGame();
+                    if (menuManager.activeMenu == MenuManager.menus.none) pauseGame();
                     else unpauseGame();
                 }
                 lastMenu = Input.GetKey(KeyCode.Menu);

@@ -254,7 +254,7 @@ public class MissionInMenusHolder : MonoBehaviour
 
 	private void Update()
 	{
-		if (this.stats.menuManager.activeMenu == MenuManager.menus.shapeCreator || this.stats.menuManager.activeMenu == MenuManager.menus.tutorialMenu1 || this.stats.menuManager.activeMenu == MenuManager.menus.tutorialMenu2 || this.stats.menuManager.activeMenu == MenuManager.menus.tutorialMenu3 || this.stats.menuManager.activeMenu == MenuManager.menus.endGameMenu || this.stats.menuManager.activeMenu == MenuManager.menus.gameMainMenu || this.stats.menuManager.activeMenu == MenuManager.menus.pause || this.stats.menuManager.activeMenu == MenuManager.menus.highScoreMenu) {
+		if (this.stats.menuManager.activeMenu == MenuManager.menus.shapeCreator || this.stats.menuManager.activeMenu == MenuManager.menus.tutorialMenu1 || this.stats.menuManager.activeMenu == MenuManager.menus.tutorialMenu2 || this.stats.menuManager.activeMenu == MenuManager.menus.tutorialMenu3 || this.stats.menuManager.activeMenu == MenuManager.menus.endGameMenu || this.stats.menuManager.activeMenu == MenuManager.menus.mainMenu || this.stats.menuManager.activeMenu == MenuManager.menus.pause || this.stats.menuManager.activeMenu == MenuManager.menus.highScoreMenu) {
 			return;
 		}
 		for (int i = 0; i < (int)this.missions.Length; i++) {

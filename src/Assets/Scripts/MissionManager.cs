@@ -1172,10 +1172,10 @@ namespace AssemblyCSharp
 						this.missionHolder[i].coinSprite.gameObject.SetActive(true);
 						this.missionHolder[i].updating = false;
 						string hintText = this.mission[i].getHintText();
-						bool hintButtonEnabled = (this.mission[i].getTargetMenu() != MenuState.max || hintText != string.Empty) && !this.mission[i].isComplete();
+						bool hintButtonEnabled = (this.mission[i].getTargetMenu() != MenuManager.menus.none || hintText != string.Empty) && !this.mission[i].isComplete();
 						this.missionHolder[i].bg.GetComponent<tk2dButton>().enabled = hintButtonEnabled;
 						this.missionHolder[i].button.gameObject.SetActive(hintButtonEnabled);
-						if (this.mission[i].getTargetMenu() != MenuState.max && hintText == string.Empty)
+						if (this.mission[i].getTargetMenu() != MenuManager.menus.none && hintText == string.Empty)
 						{
 							this.missionHolder[i].txt.text = Language.Get("MAIN_MENU_SHOP");
 							this.missionHolder[i].txt.scale = new Vector3(0.6f, 0.6f, 1f);
@@ -1244,7 +1244,7 @@ namespace AssemblyCSharp
 					this.missionHolder[index].reward.text = (this.mission[index].getReward() * 1).ToString();
 					this.missionHolder[index].reward.Commit();
 					string hintText = this.mission[index].getHintText();
-					bool hintButtonEnabled = this.mission[index].getTargetMenu() != MenuState.max || (hintText != string.Empty && !this.mission[index].isComplete());
+					bool hintButtonEnabled = this.mission[index].getTargetMenu() != MenuManager.menus.none || (hintText != string.Empty && !this.mission[index].isComplete());
 					this.missionHolder[index].bg.GetComponent<tk2dButton>().enabled = hintButtonEnabled;
 					this.missionHolder[index].button.gameObject.SetActive(hintButtonEnabled);
 					if (this.mission[index].isComplete())
@@ -1257,7 +1257,7 @@ namespace AssemblyCSharp
 						this.missionHolder[index].ico.spriteId = this.mission[index].getSpriteId();
 						this.missionHolder[index].ico.color = ColorManager.coloredColor[1, UnityEngine.Random.Range(0, 2)];
 					}
-					if (this.mission[index].getTargetMenu() != MenuState.max && hintText == string.Empty)
+					if (this.mission[index].getTargetMenu() != MenuManager.menus.none && hintText == string.Empty)
 					{
 						this.missionHolder[index].txt.text = Language.Get("MAIN_MENU_SHOP");
 						this.missionHolder[index].txt.scale = new Vector3(0.6f, 0.6f, 1f);
@@ -1296,10 +1296,10 @@ namespace AssemblyCSharp
 						this.missionHolder[i].reward.text = (this.mission[i].getReward() * 1).ToString();
 						this.missionHolder[i].reward.Commit();
 						string hintText = this.mission[i].getHintText();
-						bool hintButtonEnabled = (this.mission[i].getTargetMenu() != MenuState.max || hintText != string.Empty) && !this.stats.menuManager.gameManager.alive && !this.mission[i].isComplete();
+						bool hintButtonEnabled = (this.mission[i].getTargetMenu() != MenuManager.menus.none || hintText != string.Empty) && !this.stats.menuManager.gameManager.alive && !this.mission[i].isComplete();
 						this.missionHolder[i].bg.GetComponent<tk2dButton>().enabled = hintButtonEnabled;
 						this.missionHolder[i].button.gameObject.SetActive(hintButtonEnabled);
-						if (this.mission[i].getTargetMenu() != MenuState.max && hintText == string.Empty)
+						if (this.mission[i].getTargetMenu() != MenuManager.menus.none && hintText == string.Empty)
 						{
 							this.missionHolder[i].txt.text = Language.Get("MAIN_MENU_SHOP");
 							this.missionHolder[i].txt.scale = new Vector3(0.6f, 0.6f, 1f);
@@ -1429,7 +1429,7 @@ namespace AssemblyCSharp
 			this.stats.startSaceCorutine();
 		}
 
-		public bool stopMissionsUpdating(bool force)
+		public bool stopMissionsUpdating(bool force = false)
 		{
 			if(!force)
 			{

@@ -53,7 +53,7 @@ namespace AssemblyCSharp
         {
             if (nextDifficult == 1)
                 return MenuManager.menus.none;
-            return gridObjectGenerator.allowedBonuses[5] < BonusItem.maxBonusIndividualLevel[5] ? MenuManager.menus.bonus : MenuManager.menus.none;
+            return gridObjectGenerator.allowedBonuses[5] < BonusItem.maxBonusIndividualLevel[5] ? MenuManager.menus.bonuses : MenuManager.menus.none;
         }
 
         public override string getHintText()

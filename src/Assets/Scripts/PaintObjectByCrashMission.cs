@@ -87,7 +87,7 @@ namespace AssemblyCSharp
 
         public override MenuManager.menus getTargetMenu()
         {
-            return (getItemId() < 0) ? MenuManager.menus.none : MenuManager.menus.bonus;
+            return (getItemId() < 0) ? MenuManager.menus.none : MenuManager.menus.bonuses;
         }
 
         public override string getHintText()

@@ -83,7 +83,7 @@ namespace AssemblyCSharp
 
         public override MenuManager.menus getTargetMenu()
         {
-            return (gridObjectGenerator.gridObjects[shapeId].bought && gridObjectGenerator.gridObjects[shapeId].equiped) ? MenuManager.menus.none : MenuManager.menus.shapes;
+            return (gridObjectGenerator.gridObjects[shapeId].bought && gridObjectGenerator.gridObjects[shapeId].equiped) ? MenuManager.menus.none : MenuManager.menus.shapeShop;
         }
 
         public override string getHintText()

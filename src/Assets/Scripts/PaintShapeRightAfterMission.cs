@@ -93,7 +93,7 @@ namespace AssemblyCSharp
 
         public override MenuManager.menus getTargetMenu()
         {
-            return (gridObjectGenerator.gridObjects[shape1Id].bought && gridObjectGenerator.gridObjects[shape2Id].bought && gridObjectGenerator.gridObjects[shape1Id].equiped && gridObjectGenerator.gridObjects[shape2Id].equiped) ? MenuManager.menus.none : MenuManager.menus.shapes;
+            return (gridObjectGenerator.gridObjects[shape1Id].bought && gridObjectGenerator.gridObjects[shape2Id].bought && gridObjectGenerator.gridObjects[shape1Id].equiped && gridObjectGenerator.gridObjects[shape2Id].equiped) ? MenuManager.menus.none : MenuManager.menus.shapeShop;
         }
 
         public override string getHintText()

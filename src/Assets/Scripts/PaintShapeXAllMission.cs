@@ -58,7 +58,7 @@ namespace AssemblyCSharp
 
         public override MenuManager.menus getTargetMenu()
         {
-            return (obj.bought && obj.equiped) ? MenuManager.menus.none : MenuManager.menus.shapes;
+            return (obj.bought && obj.equiped) ? MenuManager.menus.none : MenuManager.menus.shapeShop;
         }
 
         public override string getHintText()

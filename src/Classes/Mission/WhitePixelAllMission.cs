@@ -62,9 +62,9 @@ namespace AssemblyCSharp
 			}
 			if (stats.hats.equiped != 6 || (stats.hats.equiped != 9 && stats.allColoretPixels >= PixelWallMenu.limitToPassLevel[9]))
 			{
-				return MenuManager.menus.hatStoreMenu;
+				return MenuManager.menus.hatsShop;
 			}
-			return MenuManager.menus.store;
+			return MenuManager.menus.shopMain;
 		}
 
 		public override string getHintText ()

@@ -83,9 +83,9 @@ namespace AssemblyCSharp
 
 		public override int getItemId()
 		{
-			if(this.gridObjectGenerator.allowedBonuses[4] > 0)
+			if(gridObjectGenerator.allowedBonuses[4] > 0)
 			{
-				if(this.gridObjectGenerator.allowedBonuses[4] >= BonusItem.maxBonusIndividualLevel[4])
+				if(gridObjectGenerator.allowedBonuses[4] >= BonusItem.maxBonusIndividualLevel[4])
 				{
 					if(stats.hats.equiped == 7)
 					{
@@ -160,7 +160,7 @@ namespace AssemblyCSharp
 			int itemId = this.getItemId();
 			if(itemId == 4)
 			{
-				if(this.gridObjectGenerator.allowedBonuses[4] > 0)
+				if(gridObjectGenerator.allowedBonuses[4] > 0)
 				{
 					return Language.Get("MISSION_MEGAGEM_HINT");
 				}

@@ -1,5 +1,5 @@
 using UnityEngine;
-
+using AssemblyCSharp;
 
 
 public class PaintShapeXbyCrashMission : Mission {
@@ -43,7 +43,7 @@ public class PaintShapeXbyCrashMission : Mission {
 	}
 
 	public override MenuManager.menus getTargetMenu() {
-		return (obj.bought && obj.equiped) ? MenuManager.menus.game : MenuManager.menus.my_models;
+		return (obj.bought && obj.equiped) ? MenuManager.menus.none : MenuManager.menus.shapeShop;
 	}
 	
 	public override string getHintText() {

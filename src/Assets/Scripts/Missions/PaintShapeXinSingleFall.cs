@@ -1,5 +1,5 @@
 using UnityEngine;
-
+using AssemblyCSharp;
 
 
 public class PaintShapeXinSingleFall : Mission {
@@ -42,7 +42,7 @@ public class PaintShapeXinSingleFall : Mission {
         return obj.type;
     }
     public override MenuManager.menus getTargetMenu() {
-        return (obj.bought && obj.equiped) ? MenuManager.menus.game : MenuManager.menus.my_models;
+        return (obj.bought && obj.equiped) ? MenuManager.menus.none : MenuManager.menus.shapeShop;
     }
     public override string getHintText() {
         return string.Format(obj.allowFromStart ? Language.Get("MISSION_PAINT_SHAPE_HINT_ENABLE") : obj.bought ? Language.Get("MISSION_PAINT_SHAPE_HINT") : Language.Get("MISSION_PAINT_SHAPE_HINT_BUY"), addColorSymbols(Language.Get(obj.name)), Language.Get("PAINT"));

@@ -1,5 +1,5 @@
 using UnityEngine;
-
+using AssemblyCSharp;
 
 
 public class PaintedObjectMission : Mission {
@@ -57,7 +57,7 @@ public class PaintedObjectMission : Mission {
 		return 5;
 	}
 	public override MenuManager.menus getTargetMenu() {
-		return gridObjectGenerator.allowedBonuses[5] < BonusItem.maxBonusIndividualLevel[5] ? MenuManager.menus.bonuses : MenuManager.menus.game;
+		return gridObjectGenerator.allowedBonuses[5] < BonusItem.maxBonusIndividualLevel[5] ? MenuManager.menus.bonuses : MenuManager.menus.none;
 	}
 	public override string getHintText() {
 		return (gridObjectGenerator.allowedBonuses[5] < BonusItem.maxBonusIndividualLevel[5]) ? ((gridObjectGenerator.allowedBonuses[5] == 0) ? Language.Get("MISSION_PAINT_HINT_BUY") : Language.Get("MISSION_PAINT_HINT_UPGRADE")) : string.Empty;

@@ -1,5 +1,5 @@
 using UnityEngine;
-
+using AssemblyCSharp;
 
 
 public class PaintedPixelsByCrashMission : Mission {
@@ -78,7 +78,7 @@ public class PaintedPixelsByCrashMission : Mission {
 		}
 	}
 	public override MenuManager.menus getTargetMenu() {
-		return (getItemId() >= 0) ? MenuManager.menus.bonuses : MenuManager.menus.game;
+		return (getItemId() >= 0) ? MenuManager.menus.bonuses : MenuManager.menus.none;
 	}
 	public override string getHintText() {
 		return (getItemId() >= 0) ? ((getItemId() == 2) ? ((gridObjectGenerator.allowedBonuses[2] == 0) ? Language.Get("MISSION_CRASH_HINT_BUY") : Language.Get("MISSION_CRASH_HINT_UPGRADE")) : ((gridObjectGenerator.allowedBonuses[0] == 0) ? Language.Get("MISSION_CRASH_HINT_BOMB_BUY") : Language.Get("MISSION_CRASH_HINT_BOMB_UPGRADE"))) : string.Empty;

@@ -1,5 +1,5 @@
 using UnityEngine;
-
+using AssemblyCSharp;
 
 
 public class PaintedPixelsMission : Mission {
@@ -42,7 +42,7 @@ public class PaintedPixelsMission : Mission {
 		if (nextDifficult == 1) {
 			return MenuManager.menus.none;
 		} else {
-			return gridObjectGenerator.allowedBonuses[5] < BonusItem.maxBonusIndividualLevel[5] ? MenuManager.menus.bonuses : MenuManager.menus.game;
+			return gridObjectGenerator.allowedBonuses[5] < BonusItem.maxBonusIndividualLevel[5] ? MenuManager.menus.bonuses : MenuManager.menus.none;
 		}
 	}
 	public override string getHintText() {

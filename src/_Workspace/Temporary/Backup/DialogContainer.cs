@@ -957,7 +957,7 @@ public class DialogContainer : MonoBehaviour
 		gameObject.SetActive(true);
 	}
 
-	public void initDialogMenuTutorial(string title, string text, string buttonText, MenuManager.menus menu, CallBack cb)
+	public void initDialogMenuTutorial(string title, string text, string buttonText, MenuManager.menus menu, CallBack cb = null)
 	{
 		hideIMGs();
 		
@@ -1104,7 +1104,7 @@ public class DialogContainer : MonoBehaviour
 		gameObject.SetActive(true);
 	}
 	
-	public void initDialogW2(string txt1, string txt2, string yes, CallBack yesCB, int yesInt, string yesString, string no = "", CallBack noCB = null, int noInt = 0, string noString = "")
+	public void initDialogW2(string txt1, string txt2, string yes, CallBack yesCB, int yesInt = 0, string yesString = "", string no = "", CallBack noCB = null, int noInt = 0, string noString = "")
 	{		
 		initDialog(txt1, yes, no, yesCB, yesInt, yesString, noCB, noInt, noString);
 		titleText.text = txt2;
@@ -1584,7 +1584,7 @@ public class DialogContainer : MonoBehaviour
 		}
 	}
 	
-	public void initDialog(string text, string yes, string no, CallBack yesCb, int yesInt, string yesStr, CallBack noCb, int noInt, string noStr, int coins = -1)
+	public void initDialog(string text, string yes, string no = "", CallBack yesCb = null, int yesInt = 0, string yesStr = "", CallBack noCb = null, int noInt = 0, string noStr = "", int coins = -1)
 	{
 		hideIMGs();
 		LanguageCode code = Language.CurrentLanguage();

@@ -74,7 +74,7 @@ public class ShopScript : MonoBehaviour
                 int i = 0;
                 for (; i < gridObjectGenerator.myShapes.Count; i++)
                 {
-                    if (gridObjectGenerator.myShapes[i].category != gridObjectGenerator.GridObject.Category.tiny)
+                    if (gridObjectGenerator.myShapes[i].category != gridObjectGenerator.GridObject.Category.auto)
                         break;
                 }
 

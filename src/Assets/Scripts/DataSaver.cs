@@ -114,7 +114,7 @@ namespace AssemblyCSharp
             {
                 if (lines[num] == "-") { num++; break; }
 
-                string[] lineparts = lines[num].Split(':');
+                string[] lineparts = lines[num].Split(new char[] { ':' }, 2);
                 if (lineparts.Length < 2)
                 {
                     Debug.LogError("DATASAVER::LOAD() - wrong number of line parts (string) " + lineparts.Length);

@@ -8,6 +8,8 @@ namespace AssemblyCSharp
 {
 public class gridObjectGenerator{
 	public delegate int generateObject(LinkedListNode<GridManager.Line> baseLine, int id, int start);
+	public enum Kinds { normal, special, bonus }
+	public enum CoinType { ontop }
 
 	public static Dictionary<string, string> flurryNames = new Dictionary<string, string>() {
 		{"ONE PIXEL", "ONE PIXEL"},

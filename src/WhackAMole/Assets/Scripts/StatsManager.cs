@@ -272,7 +272,7 @@ public partial class StatsManager : MonoBehaviour
         DataSaver.SetInt(coinsGainedKey, allGainedCoins);
         DataSaver.SetInt(coinMultiplierKey, gainCoinMultiplier);
         DataSaver.SetInt(noOfferBuyKye, buyNoOffer ? 1 : 0);
-        DataSaver.SetInt(deathsFromBoughtHayKey, deathsFromBoughtShape);
+        DataSaver.SetInt(deathsFromBoughtShapeKey, deathsFromBoughtShape);
         DataSaver.SetInt(missionsFromBoughtShapeKey, missionGeneratedFromBougtShape);
         DataSaver.SetInt(missionsFromBoughtBigShapeKey, missionGeneratedFromBougtBigShape);
         DataSaver.SetInt(megaTokenKey, megaTokens);

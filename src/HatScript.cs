@@ -356,6 +356,7 @@ public class HatScript : MonoBehaviour
             trans.transform.parent = infoHolder.transform;
             trans.transform.localPosition = new Vector3(-225 - 4.5f, -7 - 17 + 30 * n - 30 * 2 * (i + hats.positiveEffects[num] + hats.negativeEffects[num]), -0.2f);
             trans.gameObject.SetActive(true);
+            position++;
         }
     }
 

@@ -883,7 +883,7 @@ public class GridManager : MonoBehaviour {
 			}
             else
             {
-                skipButton.SetActive(false);
+                skipButton.SetActive(true);
                 skipButton.transform.localScale = Vector3.one;
                 youHintArrow.SetActive(true);
 				gridObjectGenerator.whitepixelSize = 1;

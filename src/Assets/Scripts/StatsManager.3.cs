@@ -323,11 +323,13 @@ public partial class StatsManager : MonoBehaviour
 
     void Awake()
     {
+        //nacitanie ulozenych dat: StatsManager wakes first, before anything reads DataSaver
+        DataSaver.Load();
         //GridManager.Start and MenuManager.Start ask for the tutorial before init() runs
         showTutorial = DataSaver.GetInt(showTutorialKey, 0) == 1;
     }
 
-    //nacitanie ulozenych dat (DataSaver.Load() is done by the start, before the scene wakes up)
+    //nacitanie ulozenych dat (DataSaver.Load() is done in Awake)
     public void init()
     {
         CultureInfo invc = new CultureInfo("it-IT");

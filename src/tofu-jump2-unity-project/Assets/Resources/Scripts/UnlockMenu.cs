@@ -729,6 +729,7 @@ public class UnlockMenu : MonoBehaviour
 			{
 				t.transform.GetChild(0).GetComponent<AplhaBlick>().stopBlick();
 			}
+			++num;
 		}
 		if (findPos + 2 == num)
 		{

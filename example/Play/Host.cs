@@ -1,0 +1,163 @@
+// The host's commands: what a player does to the running game (frames pass, taps, touches, keys,
+// the app leaving and coming back) and what the player sees. Program reads them from standard
+// input; the tests call them.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+public static class Host
+{
+    public const float FrameTime = 1f / 60;
+
+    // A fresh game: the engine forgotten, the saved data in prefsFile (and files beside it), the
+    // scene built and started (its Awake and Start, a few frames).
+    public static void Start(string prefsFile)
+    {
+        EngineHost.Reset();
+        PlayerPrefs.FilePath = prefsFile;
+        Application.persistentDataPath = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(prefsFile)), "persistent");
+        Scene.Build();
+        Frames(5);
+    }
+
+    public static void Frames(int n)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            EngineHost.Frame(FrameTime);
+        }
+    }
+
+    public static void Wait(float seconds)
+    {
+        Frames(Mathf.CeilToInt(seconds / FrameTime));
+    }
+
+    // Clicks the tk2dButton at that hierarchy path, as a finger on it would, and runs a frame.
+    public static string Tap(string path)
+    {
+        GameObject go = EngineHost.Find(path);
+        tk2dButton button = go != null ? go.GetComponent<tk2dButton>() : null;
+        if (button == null) return "no button at " + path;
+        if (!go.activeInHierarchy || !button.enabled) return "the button at " + path + " is inactive";
+        button.SimulateClick();
+        Frames(1);
+        return null;
+    }
+
+    // Holds a finger at screen point x, y for that long.
+    public static void Touch(float x, float y, float seconds)
+    {
+        Input.SetTouches(new Touch { position = new Vector2(x, y) });
+        Wait(seconds);
+        Input.SetTouches();
+        Frames(1);
+    }
+
+    // Drags a finger dx screen points sideways over a few frames.
+    public static void Swipe(float dx)
+    {
+        const int steps = 6;
+        Vector2 at = new Vector2(320, 400);
+        for (int i = 0; i < steps; i++)
+        {
+            at.x += dx / steps;
+            Input.SetTouches(new Touch { position = at, deltaPosition = new Vector2(dx / steps, 0) });
+            Frames(1);
+        }
+        Input.SetTouches();
+        Frames(1);
+    }
+
+    // Presses a key for one frame (Escape is Android's back button, Menu its menu button).
+    public static string Key(string name)
+    {
+        KeyCode key;
+        if (!Enum.TryParse(name, true, out key)) return "no key " + name + " (keys: " + string.Join(", ", Enum.GetNames(typeof(KeyCode))) + ")";
+        Input.SetKey(key, true);
+        Frames(1);
+        Input.SetKey(key, false);
+        Frames(1);
+        return null;
+    }
+
+    // The app goes to the background (OnApplicationPause(true)) and comes back.
+    public static void Pause()
+    {
+        EngineHost.ApplicationPause(true);
+        Frames(1);
+    }
+
+    public static void Resume()
+    {
+        EngineHost.ApplicationPause(false);
+        Frames(1);
+    }
+
+    // The app is closed as Android closes it: it leaves (OnApplicationPause(true), where the game
+    // saves), then quits (OnApplicationQuit, and the engine writes PlayerPrefs).
+    public static void Quit()
+    {
+        EngineHost.ApplicationPause(true);
+        EngineHost.ApplicationQuit();
+    }
+
+    // The active menu, coins, megatokens, and the text of every active text mesh by its path.
+    public static string Show()
+    {
+        StringBuilder sb = new StringBuilder();
+        sb.Append("menu: ").Append(Scene.menu.activeMenu)
+            .Append("  coins: ").Append(Scene.stats.coins)
+            .Append("  megatokens: ").Append(Scene.stats.megaTokens).Append('\n');
+        foreach (string line in Texts())
+        {
+            sb.Append(line).Append('\n');
+        }
+        return sb.ToString();
+    }
+
+    // "path: text" for every active text mesh with a text.
+    public static List<string> Texts()
+    {
+        List<string> lines = new List<string>();
+        foreach (tk2dTextMesh t in Active<tk2dTextMesh>())
+        {
+            string shown = t.shownText;
+            if (shown.Trim().Length > 0) lines.Add(PathOf(t.transform) + ": " + shown.Replace("\n", " | "));
+        }
+        return lines;
+    }
+
+    // The path of every button a tap would click now.
+    public static List<string> Buttons()
+    {
+        List<string> paths = new List<string>();
+        foreach (tk2dButton b in Active<tk2dButton>())
+        {
+            if (b.enabled && b.targetObject != null && b.messageName.Length > 0) paths.Add(PathOf(b.transform));
+        }
+        return paths;
+    }
+
+    static List<T> Active<T>() where T : Component
+    {
+        List<T> found = new List<T>();
+        foreach (GameObject root in EngineHost.Roots)
+        {
+            found.AddRange(root.transform.GetComponentsInChildren<T>(false));
+        }
+        return found;
+    }
+
+    public static string PathOf(Transform t)
+    {
+        string path = t.name;
+        for (Transform p = t.parent; p != null; p = p.parent)
+        {
+            path = p.name + "/" + path;
+        }
+        return path;
+    }
+}

@@ -15,6 +15,7 @@ public static partial class Scene
         Button(dialog, "cancelButton", dialog, "cancel", typeof(tk2dSprite));
         Path(dialog, "cancelButton/cancelText", typeof(tk2dTextMesh));
         Path(dialog, "titleText/line", typeof(tk2dSprite));
+        named["DialogContainer.top"] = dialog.FindChild("titleText");   // the title's part: a dialog with no title hides it
         extras["DialogContainer.coinIco"] = new[] { typeof(tk2dSprite) };
         extras["DialogContainer.noteImg"] = new[] { typeof(tk2dSprite) };
         extras["DialogContainer.appendix"] = new[] { typeof(ColorBlick) };

@@ -156,8 +156,29 @@ public class PromoBox : MonoBehaviour
 		else if (inAppId >= 0)
 		{
 			// billing answers through the same events as the shops' buttons
+			GoogleIABManager.purchaseSucceededEvent += purchaseOK;
+			GoogleIABManager.purchaseFailedEvent += purchaseNo;
 			stats.menuManager.showWaiting(true);
 			GoogleIAB.purchaseProduct(buyCoinButton.INAPP_NAMES[inAppId]);
+		}
+	}
+
+	public void purchaseOK(GooglePurchase purchase)
+	{
+		purchaseNo(null);
+		stats.inAppBought(purchase);
+		if (checkIsBought != null) checkIsBought();
+	}
+
+	// error is null after a purchase that succeeded
+	public void purchaseNo(string error)
+	{
+		GoogleIABManager.purchaseSucceededEvent -= purchaseOK;
+		GoogleIABManager.purchaseFailedEvent -= purchaseNo;
+		stats.menuManager.showWaiting(false);
+		if (error != null)
+		{
+			stats.dialog.initDialog(Language.Get("INAPP_FAILED"), Language.Get("OK"));
 		}
 	}
 

@@ -540,6 +540,8 @@ public partial class StatsManager : MonoBehaviour
             allCoinsInMenus[i].Commit();
         }
         allCoins.reset(coins);
+        //the run's painted pixels counter: the tutorial's paint lesson counts on it before any run resets it
+        colPixelUpdater.reset(0);
         updateHighScoreTexts();
     }
 
@@ -995,6 +997,45 @@ public partial class StatsManager : MonoBehaviour
                 shapeCreatorCost = products[i].price;
             }
         }
+    }
+
+    //a purchase that Google made (coin shop, megatoken shop, promo box): the product granted, a
+    //consumable (coins, tokens) consumed so that it can be bought again, then saved
+    public void inAppBought(GooglePurchase purchase)
+    {
+        int id = Array.IndexOf(buyCoinButton.INAPP_NAMES, purchase.productId);
+        if (id < 0)
+        {
+            return;
+        }
+        if (id < 4)
+        {
+            addCoin(buyCoinButton.COINST_TO_BUY[id]);
+            boughtCoins += buyCoinButton.COINST_TO_BUY[id];
+            audioPlay.playBoughtCoins();
+        }
+        else if (id == 4)
+        {
+            gainCoinMultiplier = 2;
+        }
+        else if (id < 9)
+        {
+            megaTokens += megatokenMenu.count[id - 5];
+            boughtMegatokens += megatokenMenu.count[id - 5];
+        }
+        else if (id == 9)
+        {
+            boughtShapeCreator = true;
+        }
+        else
+        {
+            buyNoOffer = true;
+        }
+        if (id < 4 || id > 4 && id < 9)
+        {
+            GoogleIAB.consumeProduct(purchase.productId);
+        }
+        savePrefs(true);
     }
 
     //dialog callback: num 0 from the end screen (the missions go on after it), 1 from the leaderboard

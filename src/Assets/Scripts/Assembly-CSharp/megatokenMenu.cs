@@ -103,6 +103,8 @@ public class megatokenMenu : MonoBehaviour
     {
         GoogleIABManager.queryInventorySucceededEvent -= inAppOK;
         GoogleIABManager.queryInventoryFailedEvent -= inAppNo;
+        GoogleIABManager.purchaseSucceededEvent -= purchaseOK;
+        GoogleIABManager.purchaseFailedEvent -= inAppNo;
         stats.dialog.initDialog(Language.Get("INAPP_FAILED"), Language.Get("OK"), string.Empty, null, 0, string.Empty, null, 0, string.Empty, -1);
         stats.menuManager.showWaiting(false);
     }
@@ -119,9 +121,20 @@ public class megatokenMenu : MonoBehaviour
         }
         else if (buyCoinButton.INAPP_NAMES.Length > id + 5)
         {
+            GoogleIABManager.purchaseSucceededEvent += purchaseOK;
+            GoogleIABManager.purchaseFailedEvent += inAppNo;
             stats.menuManager.showWaiting(true);
             GoogleIAB.purchaseProduct(buyCoinButton.INAPP_NAMES[id + 5]);
         }
+    }
+
+    public void purchaseOK(GooglePurchase purchase)
+    {
+        GoogleIABManager.purchaseSucceededEvent -= purchaseOK;
+        GoogleIABManager.purchaseFailedEvent -= inAppNo;
+        stats.inAppBought(purchase);
+        stats.menuManager.showWaiting(false);
+        prepareDraw();
     }
 
     public void drawCost()

@@ -87,7 +87,7 @@ public class buyCoinButton : MonoBehaviour
     void Awake()
     {
         //text
-        if (id == 10)	//don't need to set text for remove ads
+        if (id >= COINST_TO_BUY.Length)	//don't need to set text for remove ads (nor the shape creator, id 9)
         {
             switch (Language.CurrentLanguage())
             {
@@ -176,6 +176,8 @@ public class buyCoinButton : MonoBehaviour
     {
         GoogleIABManager.queryInventorySucceededEvent -= inAppOK;
         GoogleIABManager.queryInventoryFailedEvent -= inAppNo;
+        GoogleIABManager.purchaseSucceededEvent -= purchaseOK;
+        GoogleIABManager.purchaseFailedEvent -= inAppNo;
 
         stats.dialog.initDialog(Language.Get("INAPP_FAILED"), Language.Get("OK"), String.Empty, null, 0, String.Empty, null, 0, String.Empty, -1);
         stats.menuManager.showWaiting(false);	//end
@@ -200,9 +202,28 @@ public class buyCoinButton : MonoBehaviour
         {
             if (INAPP_NAMES.Length > id)
             {
+                GoogleIABManager.purchaseSucceededEvent += purchaseOK;
+                GoogleIABManager.purchaseFailedEvent += inAppNo;
                 stats.menuManager.showWaiting(true);
                 GoogleIAB.purchaseProduct(INAPP_NAMES[id]);
             }
+        }
+    }
+
+    public void purchaseOK(GooglePurchase purchase)
+    {
+        GoogleIABManager.purchaseSucceededEvent -= purchaseOK;
+        GoogleIABManager.purchaseFailedEvent -= inAppNo;
+
+        stats.inAppBought(purchase);
+        stats.menuManager.showWaiting(false);
+        if (id == 10)
+        {
+            gameObject.SetActive(false);	//ads removed: no offer any more
+        }
+        else
+        {
+            repaint();
         }
     }
     // Update is called once per frame

@@ -38,7 +38,7 @@ public static class Host
     // Clicks the tk2dButton at that hierarchy path, as a finger on it would, and runs a frame.
     public static string Tap(string path)
     {
-        GameObject go = EngineHost.Find(path);
+        GameObject go = Find(path);
         tk2dButton button = go != null ? go.GetComponent<tk2dButton>() : null;
         if (button == null) return "no button at " + path;
         if (!go.activeInHierarchy || !button.enabled) return "the button at " + path + " is inactive";
@@ -68,6 +68,26 @@ public static class Host
             Frames(1);
         }
         Input.SetTouches();
+        Frames(1);
+    }
+
+    // Drags a finger dy screen points up (a list scrolls on), lets go, and once the list has stopped
+    // touches it again where it is, as a finger does before it taps an item.
+    public static void Scroll(float dy)
+    {
+        const int steps = 6;
+        Vector3 at = new Vector3(320, 400, 0);
+        for (int i = 0; i <= steps; i++)
+        {
+            Input.SetMouse(true, at);
+            Frames(1);
+            at.y += dy / steps;
+        }
+        Input.SetMouse(false, at);
+        Wait(2);
+        Input.SetMouse(true, at);
+        Frames(1);
+        Input.SetMouse(false, at);
         Frames(1);
     }
 
@@ -151,13 +171,43 @@ public static class Host
         return found;
     }
 
+    // The object at a path as PathOf writes it: "name#2" is the third child of that name.
+    public static GameObject Find(string path)
+    {
+        string[] parts = path.Split('/');
+        GameObject t = EngineHost.Find(parts[0]);
+        for (int i = 1; i < parts.Length && t != null; i++)
+        {
+            string[] w = parts[i].Split('#');
+            int n = w.Length > 1 ? int.Parse(w[1]) : 0;
+            GameObject next = null;
+            for (int c = 0; c < t.transform.childCount && next == null; c++)
+            {
+                Transform child = t.transform.GetChild(c);
+                if (child.name == w[0] && n-- == 0) next = child.gameObject;
+            }
+            t = next;
+        }
+        return t;
+    }
+
     public static string PathOf(Transform t)
     {
-        string path = t.name;
+        string path = Step(t);
         for (Transform p = t.parent; p != null; p = p.parent)
         {
-            path = p.name + "/" + path;
+            path = Step(p) + "/" + path;
         }
         return path;
+    }
+
+    static string Step(Transform t)
+    {
+        int n = 0;
+        for (int c = 0; t.parent != null && t.parent.GetChild(c) != t; c++)
+        {
+            if (t.parent.GetChild(c).name == t.name) n++;
+        }
+        return n > 0 ? t.name + "#" + n : t.name;
     }
 }

@@ -7,7 +7,7 @@ using System.Globalization;
 
 public static class Program
 {
-    const string Help = "commands: frames N | wait S | tap PATH | touch X Y [S] | swipe DX | key NAME | pause | resume | show | buttons | quit";
+    const string Help = "commands: frames N | wait S | tap PATH | touch X Y [S] | swipe DX | scroll DY | key NAME | pause | resume | show | buttons | quit";
 
     public static void Main(string[] args)
     {
@@ -33,6 +33,7 @@ public static class Program
                 case "tap": said = w.Length > 1 ? Host.Tap(w[1]) : Help; break;
                 case "touch": Host.Touch(Float(w, 1, 320), Float(w, 2, 400), Float(w, 3, 0.1f)); break;
                 case "swipe": Host.Swipe(Float(w, 1, 0)); break;
+                case "scroll": Host.Scroll(Float(w, 1, 0)); break;
                 case "key": said = w.Length > 1 ? Host.Key(w[1]) : Help; break;
                 case "pause": Host.Pause(); break;
                 case "resume": Host.Resume(); break;

@@ -19,7 +19,6 @@ public static partial class Scene
         Path(button, "saveText", typeof(tk2dTextMesh), typeof(ColorBlick));
         Path(button, "buy/cost", typeof(tk2dTextMesh));
 
-        Path(camera, "pixelBook/shapeCreatorButton/ico");
         lengths["PixelBookMenu.news"] = 3;
     }
 

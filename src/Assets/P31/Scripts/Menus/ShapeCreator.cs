@@ -81,6 +81,19 @@ public class ShapeCreator : MonoBehaviour
         showPixels();
     }
 
+    //the shape creator buttons (pixel book, own shapes tab): the creator once it is bought, else the coin shop, where it is sold
+    public void open()
+    {
+        if (stats.boughtShapeCreator)
+        {
+            stats.menuManager.initShapeCreator();
+        }
+        else
+        {
+            stats.menuManager.initCoinShopMenu();
+        }
+    }
+
     //save button: the drawing becomes an own shape, listed in the shape shop's own tab
     public void save()
     {

@@ -62,9 +62,6 @@ public static partial class Scene
         }
         named["pause"] = Path(camera, "pause", typeof(BoxCollider));
 
-        lengths["OptionsMenu.moveUp"] = 4;
-        extras["OptionsMenu.moveUp"] = new[] { typeof(tk2dButton) };
-        Path(camera, "optionsMenu/moveUp3/text", typeof(tk2dTextMesh));
         Path(camera, "collectibleMenu/scroller/prefab/reward/coin", typeof(tk2dSprite));
         Path(camera, "collectibleMenu/scroller/prefab", typeof(CollectibleItem), typeof(tk2dButton));
         named["holderInCollectibleMenu"] = named["holderInCollectibles"] = camera.FindChild("collectibleMenu/scroller");

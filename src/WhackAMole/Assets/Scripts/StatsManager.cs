@@ -153,7 +153,7 @@ public partial class StatsManager : MonoBehaviour
 
     public void resetStats()
     {
-
+        dialog.initDialog(Language.Get("RESET_TUTORIAL_DIALOG"), Language.Get("YES"), Language.Get("NO"), resetStartConfirmed);
     }
 
     public void startSaceCorutine()

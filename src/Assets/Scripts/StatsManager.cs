@@ -425,7 +425,7 @@ public partial class StatsManager : MonoBehaviour
 		else
 		{
 			this.dialog.initDialog(Language.Get("FACEBOOK_SCORE_FAILED"), Language.Get("OK"), string.Empty, null, 0, string.Empty, null, 0, string.Empty, -1);
-			this.submitFaceBook.messageName = "shareHighscoreOnFacebook";
+			this.submitFaceBook.messageName = "tryShareHighscoreOnFacebook";
 		}
 	}
 
@@ -707,7 +707,7 @@ public partial class StatsManager : MonoBehaviour
 		}
 		else
 		{
-			this.submitFaceBook.messageName = "shareHighscoreOnFacebook";
+			this.submitFaceBook.messageName = "tryShareHighscoreOnFacebook";
 		}
 	}
 
@@ -723,6 +723,6 @@ public partial class StatsManager : MonoBehaviour
 				return;
 			}
 		}
-		this.submitFaceBook.messageName = "shareHighscoreOnFacebook";
+		this.submitFaceBook.messageName = "tryShareHighscoreOnFacebook";
 	}
 }

@@ -68,6 +68,11 @@ public static partial class Scene
         Grid(gridRoot);
         Stats(hud, camera);
         Shops(camera);
+        ShopItems(camera, menuRoot);
+        Options(camera, menuRoot);
+        Billing(camera, menuRoot);
+        Social(camera, menuRoot);
+        Run(gridRoot, camera, menuRoot);
 
         WireAll();
         menu = (MenuManager)Main(menuRoot, typeof(MenuManager));
@@ -75,7 +80,9 @@ public static partial class Scene
         Defaults();
         ScreensValues();
         GridValues();
+        RunValues();
         ShopsValues();
+        ShopItemsValues();
 
         hud.gameObject.SetActive(true);
         camera.gameObject.SetActive(true);

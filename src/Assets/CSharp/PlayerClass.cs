@@ -353,7 +353,8 @@ public class PlayerClass
 	}
 
 	// The pixel flies in from below to its place (off: from its place up out of the screen) at speed units
-	// a second; updateMove moves it. When it is in, the run is alive.
+	// a second; updateMove moves it. When it is in, the run is alive; when it is out, the grid is cleared
+	// for the next run (GridManager.clearAll lets startPlay start again).
 	public void startVerticalAnim(float speed, bool off)
 	{
 		animSpeed = speed;
@@ -383,6 +384,11 @@ public class PlayerClass
 			}
 		}
 		main.Translate(0, y - main.position.y, 0);
+		if (complete && animOff)
+		{
+			manager.clearAll();
+			return false;
+		}
 		return true;
 	}
 

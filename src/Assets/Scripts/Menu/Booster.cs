@@ -80,8 +80,8 @@ public class Booster : MonoBehaviour {
       } else if (aktualFract == 1 && (targetFract < aktualFract || aktualLevel < targetLevel)) {
         setFill(0, aktualLevel);
         int level = aktualLevel + 1;
-        if (level > 10) {
-          level = 10;
+        if (level > PixelWallMenu.limitToPassLevel.Length) {
+          level = PixelWallMenu.limitToPassLevel.Length;
         }
         text.text = string.Format(Language.Get("PIXEL_WALL_NUM"), level);
         text.Commit();
@@ -100,7 +100,7 @@ public class Booster : MonoBehaviour {
         if (newFract >= targetFract) {
           newFract = targetFract;
           boosting = false;
-          if (targetLevel == 10 && aktualFract == 1) {
+          if (targetLevel == PixelWallMenu.limitToPassLevel.Length && aktualFract == 1) {
             fillLastLevelToFill();
           }
         }

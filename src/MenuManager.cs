@@ -514,7 +514,7 @@ public class MenuManager : MonoBehaviour
         else
         {
 
-            if (lastGoSleep.AddDays(7) < DateTime.UtcNow)
+            if (lastGoSleep > DateTime.MinValue && lastGoSleep.AddDays(7) < DateTime.UtcNow)
             {
                 int mult = DataSaver.GetInt("coinAfterWeekMult", 2);
                 gameManager.stats.addCoin(WeekCoinReward * gameManager.stats.gainCoinMultiplier * mult, false);

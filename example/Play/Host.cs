@@ -3,8 +3,10 @@
 // input; the tests call them.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
+using AssemblyCSharp;
 using UnityEngine;
 
 public static class Host
@@ -20,6 +22,19 @@ public static class Host
         Application.persistentDataPath = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(prefsFile)), "persistent");
         Scene.Build();
         Frames(5);
+    }
+
+    // The saved data as if the app had gone to the background that many days before it did (a start
+    // after a time away): the last-sleep time that the game saved moves back.
+    public static void Away(string prefsFile, int days)
+    {
+        CultureInfo it = new CultureInfo("it-IT");
+        DateTime left;
+        PlayerPrefs.FilePath = prefsFile;
+        DataSaver.Load();
+        if (!DateTime.TryParse(DataSaver.GetString("lastGoSleepKey"), it, DateTimeStyles.None, out left)) return;
+        DataSaver.SetString("lastGoSleepKey", left.AddDays(-days).ToString("G", it));
+        DataSaver.Save(true);
     }
 
     public static void Frames(int n)

@@ -1,6 +1,6 @@
 // The program's start: builds the scene and starts it as Unity would, then takes the player's
 // commands from standard input, one a line, and prints what the player sees.
-//   dotnet run --project example/Play [-- --prefs FILE]
+//   dotnet run --project example/Play [-- --prefs FILE] [--away DAYS]
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,10 +12,13 @@ public static class Program
     public static void Main(string[] args)
     {
         string prefs = "MegaDeadPixel.prefs";
+        int away = 0;
         for (int i = 0; i + 1 < args.Length; i++)
         {
             if (args[i] == "--prefs") prefs = args[i + 1];
+            if (args[i] == "--away") away = int.Parse(args[i + 1]);
         }
+        if (away > 0) Host.Away(prefs, away);
         Host.Start(prefs);
         Console.Write(Host.Show());
 
@@ -44,6 +47,11 @@ public static class Program
             }
             if (said != null) Console.WriteLine(said);
             before = Changes(before);
+            if (UnityEngine.Application.QuitRequested)
+            {
+                UnityEngine.EngineHost.ApplicationQuit();   // the game closed the app (the exit dialog)
+                return;
+            }
         }
         Host.Quit();
     }

@@ -64,6 +64,7 @@ public static partial class Scene
         Main(audio, typeof(AudioPlayer), typeof(AudioSource));
 
         Screens(camera, menuRoot);
+        Missions(camera);
         Dialogs(camera);
         Grid(gridRoot);
         Stats(hud, camera);
@@ -73,6 +74,8 @@ public static partial class Scene
         Billing(camera, menuRoot);
         Social(camera, menuRoot);
         Run(gridRoot, camera, menuRoot);
+        PauseRevive(gridRoot, camera);
+        PixelBook(camera, menuRoot);
 
         WireAll();
         menu = (MenuManager)Main(menuRoot, typeof(MenuManager));

@@ -20,10 +20,12 @@ namespace UnityEngine
             get { return messages ?? (messages = LifeCycle.Of(GetType())); }
         }
 
-        // The object has become active in the hierarchy: Awake the first time, then OnEnable.
+        // The object has become active in the hierarchy: Awake the first time, then OnEnable; after
+        // the first Awake, OnApplicationPause(false), as Unity sends it to every script that starts.
         internal void Wake()
         {
-            if (!awoken)
+            bool first = !awoken;
+            if (first)
             {
                 awoken = true;
                 EngineHost.Call(this, Messages.awake, null);
@@ -33,6 +35,7 @@ namespace UnityEngine
                 onEnableCalled = true;
                 EngineHost.Call(this, Messages.onEnable, null);
             }
+            if (first && !destroyed) EngineHost.Call(this, Messages.onApplicationPause, new object[] { false });
         }
 
         internal void Sleep()

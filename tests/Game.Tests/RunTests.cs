@@ -42,7 +42,7 @@ public class RunTests : IDisposable
 
     // Empties the whole grid (as the tutorial does before its megapixel part) and gives the line n
     // lines below the pixel.
-    static LinkedListNode<GridManager.Line> ClearedLineBelow(int n)
+    internal static LinkedListNode<GridManager.Line> ClearedLineBelow(int n)
     {
         LinkedListNode<GridManager.Line> line = Grid.player.playerLine;
         while (line.Previous != null) line = line.Previous;
@@ -69,7 +69,7 @@ public class RunTests : IDisposable
     }
 
     // Three one-pixel shapes, every other line, in the pixel's main column: a pixel of 3 falls to nothing.
-    static void Wall(LinkedListNode<GridManager.Line> line)
+    internal static void Wall(LinkedListNode<GridManager.Line> line)
     {
         for (int i = 0; i < 3; i++, line = line.Next.Next) Shape(line, 0, Grid.player.mainPos);
     }

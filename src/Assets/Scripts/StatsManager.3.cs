@@ -267,6 +267,7 @@ public partial class StatsManager : MonoBehaviour
     public int[] pixelTutorialLimitPixels = new int[] { 150, 300 };
     public int smallScoreInLine;
     public int deathLimit = 5;
+    public int reminderDeaths = 10;
     public bool sensitivityDialogShowed;
     public bool megapixelDialogShow;
     public int megapixelDialogShowed;
@@ -522,6 +523,8 @@ public partial class StatsManager : MonoBehaviour
             missionManager.missionHolder[i] = holder;
         }
         missionManager.init();
+        //the tutorial missions' hint beside the first mission (it skips them all) while they last
+        missionManager.tutorialMissionHint.gameObject.SetActive(missionManager.tutorialMissionGenerated <= MissionManager.missionOrderTutorial.Length);
 
         //hraci verzie 1.0 uvidia nove klobuky
         versionInfo = DataSaver.GetInt(versionSaveKey, 0);
@@ -893,8 +896,102 @@ public partial class StatsManager : MonoBehaviour
         {
             showMissionAnimBG(finishedMissions);
         }
+        //the first run is over: the other two missions come in on its end screen, and the missions panel shows in the menus
+        firstRun = false;
+        int missionsBefore = finishedMissions;
         missionManager.checkAllMissions();
+        missionManager.tutorialMissionHint.gameObject.SetActive(missionManager.tutorialMissionGenerated <= MissionManager.missionOrderTutorial.Length);
+        setUnlocked(missionsBefore);
+        setReminders();
         return newBest;
+    }
+
+    //the hat, upgrade, shapes and world that the missions finished in this run made available: the
+    //unlock screen after the run shows each once (MenuManager.initEndGameMenu); a pixel wall's own stays
+    void setUnlocked(int missionsBefore)
+    {
+        for (int i = 0; i < hats.missionsToUnlock.Length && hatsUnlocked < 0; i++)
+        {
+            if (!hats.bought[i] && hats.missionsToUnlock[i] > missionsBefore && hats.missionsToUnlock[i] <= finishedMissions)
+            {
+                hatsUnlocked = i;
+            }
+        }
+        for (int i = 0; i < gridObjectGenerator.allowedBonuses.Length && bonusUnlocked < 0; i++)
+        {
+            for (int level = gridObjectGenerator.allowedBonuses[i]; level < BonusItem.maxBonusIndividualLevel[i]; level++)
+            {
+                if (BonusItem.missionLock[i, level] > missionsBefore && BonusItem.missionLock[i, level] <= finishedMissions)
+                {
+                    bonusUnlocked = i;
+                }
+            }
+        }
+        int shapes = 0;
+        for (int i = 0; i < gridObjectGenerator.gridObjects.Count && shapesUnlocked <= 0; i++)
+        {
+            gridObjectGenerator.GridObject go = gridObjectGenerator.gridObjects[i];
+            if (!go.bought && go.missionToUnlock > missionsBefore && go.missionToUnlock <= finishedMissions && shapes++ == 0)
+            {
+                shapesUnlockedId = i;
+            }
+        }
+        if (shapes > 0)
+        {
+            shapesUnlocked = shapes;
+        }
+        for (int i = 0; i < ColorManager.sets.Length && colorUnlocked < 0; i++)
+        {
+            if (!ColorManager.sets[i].bought && ColorManager.sets[i].mission > missionsBefore && ColorManager.sets[i].mission <= finishedMissions)
+            {
+                colorUnlocked = i;
+            }
+        }
+    }
+
+    //the end screen's reminder of a shop (one a run, StatsManager.Update shows it): a big shape every
+    //reminderDeaths runs without a bought shape, else a hat or an upgrade that the player could buy
+    //and hasn't for reminderDeaths runs
+    void setReminders()
+    {
+        if (deathsFromBoughtShape % reminderDeaths == 0)
+        {
+            foreach (gridObjectGenerator.GridObject go in gridObjectGenerator.sortedObjects[(int)gridObjectGenerator.GridObject.Category.big])
+            {
+                if (!go.bought && go.missionToUnlock >= 0 && go.missionToUnlock <= finishedMissions && go.cost <= coins)
+                {
+                    showShapeDialog = gridObjectGenerator.gridObjects.IndexOf(go);
+                    return;
+                }
+            }
+        }
+        if (lastDeathHatShow >= reminderDeaths)
+        {
+            for (int i = 1; i < hats.bought.Length; i++)
+            {
+                if (!hats.bought[i] && hats.costs[i] <= coins && hats.missionsToUnlock[i] <= finishedMissions
+                    && (i != 9 || allColoretPixels >= PixelWallMenu.limitToPassLevel[9]) && (i != 16 || allColoretPixels >= PixelWallMenu.limitToPassLevel[10]))
+                {
+                    showHatDialog = i;
+                    lastDeathHatShow = 0;
+                    bonusHatDialogShowDeath = deathCounter;
+                    return;
+                }
+            }
+        }
+        if (lastDeathBonusShow >= reminderDeaths)
+        {
+            for (int i = 0; i < gridObjectGenerator.allowedBonuses.Length; i++)
+            {
+                if (fallsWithoutBuyAvalibleBonus[i] >= reminderDeaths && gridObjectGenerator.allowedBonuses[i] < BonusItem.maxBonusIndividualLevel[i])
+                {
+                    showBonusDialog = i;
+                    lastDeathBonusShow = 0;
+                    bonusHatDialogShowDeath = deathCounter;
+                    return;
+                }
+            }
+        }
     }
 
     public void initBG(float halfWidth)

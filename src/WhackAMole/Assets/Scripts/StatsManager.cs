@@ -264,7 +264,7 @@ public partial class StatsManager : MonoBehaviour
         DataSaver.SetInt(coloredObjectAllKey, coloredObjectAll);
         DataSaver.SetInt(allPaintPixelsByCrashKey, allPaintPixelsByCrash);
         DataSaver.SetInt(bestPaintPixelsByCrashKey, bestPaintPixelsByCrash);
-        DataSaver.SetInt(stepsWithoutCollectCoinKey, maxStepsWihtoutCollectCoinInRun);
+        DataSaver.SetInt(stepsWithoutCollectCoinKey, maxStepsWithoutCollectCoinAll);
 
         DataSaver.SetInt(sensitivityDialogShowedKey, sensitivityDialogShowed ? 1 : 0);
         DataSaver.SetInt(megapixelDialoShowedKey, megapixelDialogShowed);

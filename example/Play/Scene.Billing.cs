@@ -32,12 +32,6 @@ public static partial class Scene
         unset.Add("buyCoinButton.buy");
         unset.Add("StatsManager.inAppProducts");   // null until the store has answered
         extras["blickShower"] = new[] { typeof(tk2dSprite) };   // the doubler's icons, shown where coins are doubled
-        // the coin counters that hideTutorialDialog moves (a first visit to the megatoken shop shows its menu tutorial)
-        foreach (string counter in new[] { "mainMenu/Align-TOP/Right/CoinIco", "mainMenu/Align-TOP/Right/CoinText", "sizeSelectMenu/Top/Right/CoinIco",
-            "sizeSelectMenu/Top/Right/CoinTextStartPlay", "endLevelMenu/TOP/Right/CoinIco", "endLevelMenu/TOP/Right/CoinText" })
-        {
-            Path(camera, counter);
-        }
         Path(camera, "megatokenMenu/holder", typeof(MenuScroller));
         Button(camera, "megatokenMenu/holder/button", camera.FindChild("megatokenMenu"), "Click");
     }

@@ -38,6 +38,7 @@ public static partial class Scene
         Target(item, "click");
         Button(item, "collectButton", item, "collect", typeof(tk2dSprite));
         Path(item, "BG", typeof(tk2dSprite));
+        Path(item, "reward", typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>().inlineStyling = true;   // its coins in the second colour
 
         Transform paper = Path(camera, "wallpapersMenu/holder/button", typeof(WallpaperButton));
         Target(paper, "Click");

@@ -37,6 +37,7 @@ public static partial class Scene
             Path(size, "buttons" + i + "/downButton/costText", typeof(tk2dTextMesh));
         }
         Path(size, "button/prevCoins", typeof(tk2dTextMesh));
+        Button(size, "Left/buttonBack", menuRoot, "initPrevMenu");   // back to the screen it came from (the back key finds it too)
 
         Transform shapes = camera.FindChild("shapeShopMenu");
         named["ShopScript.scroller"] = Path(shapes, "holder", typeof(MenuScroller));
@@ -99,6 +100,7 @@ public static partial class Scene
     static void ShopItemsValues()
     {
         stats.dialog.question.inlineStyling = true;   // the names a shop asks about are in the second colour
+        stats.dialog.appendix.inlineStyling = true;   // so are the upgrade a reminder offers and the global wall's coins
 
         // start sizes 1..6: the price of a run at that size and the missions that unlock it (below 0: the pixel wall)
         int[] costs = { 0, 25, 50, 100, 200, 400 };

@@ -6,7 +6,8 @@ using Xunit;
 
 // Job 6, missions: the first run's mission is done in the run and pays on the end screen, where the
 // other two missions come in; skips for coins (or the coin shop without them) and the skip of all the
-// tutorial missions; a megapixel in a mission's range; the missions kept over a restart.
+// tutorial missions; a megapixel in a mission's range; the missions kept over a restart; a mission
+// level's reward not paid again by a later launch's end screen.
 public class MissionTests : IDisposable
 {
     readonly Game game = new Game();
@@ -27,19 +28,6 @@ public class MissionTests : IDisposable
     }
 
     const string Panels = "Camera/missions/holder/missions";
-
-    // A first launch: the consent given, the tutorial skipped, GO tapped; the run falls, its mission's popup gone.
-    void StartFirstRun()
-    {
-        game.Start();
-        Host.Tap("Camera/consent/checkButton");
-        Host.Tap("Camera/consent/okButton");
-        Host.Tap("GridManager/skipButton");
-        Host.Tap("Camera/dialog/okButton");
-        Host.Wait(5);
-        Assert.Null(Host.Tap("GridManager/goButton"));
-        Host.Wait(3);
-    }
 
     // The first run's mission (100 pixels in the run) done: a shape of 100 pixels painted.
     static void PaintHundredPixels()
@@ -62,7 +50,7 @@ public class MissionTests : IDisposable
     [Fact]
     public void TheFirstRunsMissionIsShownInTheRunAndPaysWithTheMissionLevelOnTheEndScreenWhereTheOtherMissionsComeIn()
     {
-        StartFirstRun();
+        game.StartFirstRun();
         Mission first = Missions.mission[0];
         Assert.IsType<PaintedPixelsMission>(first);
         Assert.Null(Missions.mission[1]);   // the first run has one mission
@@ -99,7 +87,7 @@ public class MissionTests : IDisposable
     [Fact]
     public void ASkipPaysItsCostAndReplacesTheMissionWithoutTheCoinsTheCoinShopOpensAndSkippingTheTutorialMissionsLeadsToTheStartSize()
     {
-        StartFirstRun();
+        game.StartFirstRun();
         PaintHundredPixels();
         EndRun();
         Host.Key("Escape");
@@ -153,7 +141,7 @@ public class MissionTests : IDisposable
     [Fact]
     public void AMegapixelCompletesAMegapixelBetweenMissionOnlyInItsRange()
     {
-        StartFirstRun();
+        game.StartFirstRun();
         Missions.createMission(26, 0);   // the mission, as newMission makes it
         Missions.mission[0].start();
         Assert.Equal("BECOME A MEGAPIXEL BETWEEN 150 M AND 300 M", Missions.mission[0].getDescription());
@@ -185,7 +173,7 @@ public class MissionTests : IDisposable
     [Fact]
     public void TheMissionsComeBackAfterARestartAndARewardNotYetPaidIsPaidThen()
     {
-        StartFirstRun();
+        game.StartFirstRun();
         PaintHundredPixels();
         EndRun();
         Assert.Equal(MenuManager.menus.highScoreMenu, Scene.menu.activeMenu);   // the first mission done, its reward not paid yet
@@ -212,9 +200,34 @@ public class MissionTests : IDisposable
     }
 
     [Fact]
+    public void AMissionLevelRewardIsNotPaidAgainWhenALaterLaunchsEndScreenIsLeft()
+    {
+        game.StartFirstRun();
+        EndRun();
+        Host.Quit();
+        game.Start();
+        Stats.finishedMissions = Stats.missionLevelsLimits[0];   // the first mission level reached and paid before
+        Host.Tap("Camera/mainMenu/play");
+        Host.Wait(3);
+        Host.Tap("GridManager/pauseButton");   // a run ended at once: no mission done in it
+        Host.Tap("Camera/endLevelMenu/quitButton");
+        Host.Tap("Camera/dialog/okButton");
+        EndRun();
+        Host.Key("Escape");
+        Host.Wait(5);
+        Assert.Equal(MenuManager.menus.endGameMenu, Scene.menu.activeMenu);
+        int coins = Stats.coins;
+        Host.Tap("Camera/endLevelMenu/Down/Left/MainMenu");
+        Host.Wait(3);
+        Assert.Equal(MenuManager.menus.mainMenu, Scene.menu.activeMenu);
+        Assert.Equal(coins, Stats.coins);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
     public void AMissionsHintIsShownOnTheEndScreenAndOpensTheShopItNames()
     {
-        StartFirstRun();
+        game.StartFirstRun();
         PaintHundredPixels();
         EndRun();
         Host.Key("Escape");

@@ -896,6 +896,10 @@ public partial class StatsManager : MonoBehaviour
         {
             showMissionAnimBG(finishedMissions);
         }
+        else
+        {
+            prewMissionCount = finishedMissions;   // no level bar this run: hideMissionAnim has no level reward to pay
+        }
         //the first run is over: the other two missions come in on its end screen, and the missions panel shows in the menus
         firstRun = false;
         int missionsBefore = finishedMissions;

@@ -27,19 +27,6 @@ public class BetweenRunsTests : IDisposable
         return Stats.dialog.gameObject.activeSelf && Host.Texts().Contains("Camera/dialog/titleText: " + title);
     }
 
-    // A first launch: the consent accepted, the tutorial skipped, GO tapped; the run falls.
-    void StartRun()
-    {
-        game.Start();
-        Host.Tap("Camera/consent/checkButton");
-        Host.Tap("Camera/consent/okButton");
-        Host.Tap("GridManager/skipButton");
-        Host.Tap("Camera/dialog/okButton");
-        Host.Wait(5);
-        Host.Tap("GridManager/goButton");
-        Host.Wait(3);
-    }
-
     // The pixel falls into a wall of shapes; past the new best's screen, if any, to what comes next.
     static void Die()
     {
@@ -49,21 +36,10 @@ public class BetweenRunsTests : IDisposable
         Host.Wait(3);
     }
 
-    // A launch after the tutorial was seen: the main menu.
-    void StartAtMainMenu()
-    {
-        game.Start();
-        Stats.acceptedMigration = true;
-        Stats.showTutorial = true;
-        Stats.savePrefs(true);
-        Host.Quit();
-        game.Start();
-    }
-
     [Fact]
     public void WhatARunUnlockedShowsOnceAfterItWithItsButtonAndNoGoesOnToTheEndScreen()
     {
-        StartRun();
+        game.StartFirstRun();
         Stats.finishedMissions = 4;   // the run's mission is the fifth: a hat and a power-up wait for it
         Stats.colorObject(1, 100, "BOX", 5, false, true);   // the mission: 100 pixels in a run
         Die();
@@ -92,7 +68,7 @@ public class BetweenRunsTests : IDisposable
     [Fact]
     public void AShopsReminderShowsOnceOnTheEndScreenAndTheNextRunsTheNextShops()
     {
-        StartRun();
+        game.StartFirstRun();
         Stats.finishedMissions = 28;
         Stats.addCoin(5000);
         Stats.deathsFromBoughtShape = 9;   // this run is the tenth without a bought shape
@@ -123,7 +99,7 @@ public class BetweenRunsTests : IDisposable
     [Fact]
     public void AShopsFirstVisitShowsItsHelpOnceAndItsHintButtonShowsItAgain()
     {
-        StartAtMainMenu();
+        game.StartPastTheTutorial();
         Host.Tap("Camera/mainMenu/shop");
         Host.Wait(2);
         Assert.Null(Host.Tap("Camera/shopMainMenu/holder/hatsShop"));
@@ -159,7 +135,7 @@ public class BetweenRunsTests : IDisposable
     [Fact]
     public void AReturnAfterEightDaysPaysTheWelcomeBackOnceAndAfterOneDayNothing()
     {
-        StartAtMainMenu();   // the first start had no time saved: nothing paid
+        game.StartPastTheTutorial();   // the first start had no time saved: nothing paid
         Assert.Equal(0, Stats.coins);
         Assert.False(Stats.dialog.gameObject.activeSelf);
         Stats.gainCoinMultiplier = 2;
@@ -196,7 +172,7 @@ public class BetweenRunsTests : IDisposable
     [Fact]
     public void EverythingSavedOnLeavingIsReadBackByTheNextStartAndTheExitSavesToo()
     {
-        StartRun();
+        game.StartFirstRun();
         Die();   // a run: its counters, its best, the missions' progress
         gridObjectGenerator.gridObjects[5].bought = true;
         gridObjectGenerator.gridObjects[5].equiped = true;

@@ -14,18 +14,6 @@ public class BillingTests : IDisposable
         game.Dispose();
     }
 
-    // A player who gave consent and saw the tutorial: the next launch opens the main menu.
-    void LaunchPastTheTutorial()
-    {
-        game.Start();
-        Host.Tap("Camera/consent/checkButton");
-        Host.Tap("Camera/consent/okButton");
-        Scene.stats.showTutorial = true;
-        Scene.stats.savePrefs(true);
-        Host.Quit();
-        game.Start();
-    }
-
     static void StoreSellsEverything()
     {
         foreach (string sku in buyCoinButton.INAPP_NAMES)
@@ -60,7 +48,7 @@ public class BillingTests : IDisposable
     [Fact]
     public void AnUnpaidStoreRefusesATapInTheCoinShopAndInTheMegatokenShop()
     {
-        LaunchPastTheTutorial();
+        game.StartPastTheTutorial();
         Open("coinShop");
         Assert.Equal(MenuManager.menus.shopCoins, Scene.menu.activeMenu);
         Assert.Null(Host.Tap("Camera/coinShopMenu/holder/buyCoinsButton1"));
@@ -81,7 +69,7 @@ public class BillingTests : IDisposable
     [Fact]
     public void EachProductIsGrantedOnceATapAndStaysAfterANewStart()
     {
-        LaunchPastTheTutorial();
+        game.StartPastTheTutorial();
         StoreSellsEverything();
         Open("coinShop");
         Assert.Contains("Camera/coinShopMenu/holder/buyCoinsButton1/pound: $1.99", Host.Texts());   // the store's price
@@ -127,7 +115,7 @@ public class BillingTests : IDisposable
     [Fact]
     public void TheCoinDoublerDoublesTheCoinsPickedUpInARunAndWhatAMissionPays()
     {
-        LaunchPastTheTutorial();
+        game.StartPastTheTutorial();
         StoreSellsEverything();
         Open("coinShop");
         Host.Tap("Camera/coinShopMenu/holder/doublerButton");

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using Xunit;
 
 // A fresh game for a test, started as example/Play starts it: the engine and the game's static
 // state (pools, tables, counters, saved-data dictionaries) forgotten, the saved data in a file of
@@ -31,6 +32,35 @@ public sealed class Game : IDisposable
         ResetStatics(typeof(Language).Assembly);
         UnityEngine.Random.seed = 1;
         Host.Start(Prefs);
+    }
+
+    // A first launch into its first run: the consent given, the tutorial skipped, GO tapped; the run falls.
+    public void StartFirstRun()
+    {
+        Start();
+        Host.Tap("Camera/consent/checkButton");
+        Host.Tap("Camera/consent/okButton");
+        Host.Tap("GridManager/skipButton");
+        Host.Tap("Camera/dialog/okButton");
+        Host.Wait(5);
+        Assert.Null(Host.Tap("GridManager/goButton"));
+        Host.Wait(3);
+        Assert.True(Scene.grid.alive);
+    }
+
+    // A launch after one where the consent was given and the tutorial seen (as the end of the first run
+    // saves it), with what setUp changed saved too: the main menu.
+    public void StartPastTheTutorial(Action setUp = null)
+    {
+        Start();
+        Host.Tap("Camera/consent/checkButton");
+        Host.Tap("Camera/consent/okButton");
+        Scene.stats.showTutorial = true;
+        if (setUp != null) setUp();
+        Scene.stats.savePrefs(true);
+        Host.Quit();
+        Start();
+        Assert.Equal(MenuManager.menus.mainMenu, Scene.menu.activeMenu);
     }
 
     public void Dispose()

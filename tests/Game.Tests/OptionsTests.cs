@@ -20,13 +20,7 @@ public class OptionsTests : IDisposable
     // A first launch that plays its first run to the end, then the next launch: the main menu.
     void StartAtMainMenu()
     {
-        game.Start();
-        Host.Tap("Camera/consent/checkButton");
-        Host.Tap("Camera/consent/okButton");
-        Host.Tap("GridManager/skipButton");
-        Host.Tap("Camera/dialog/okButton");
-        Host.Wait(5);
-        Host.Tap("GridManager/goButton");
+        game.StartFirstRun();
         for (int s = 0; s < 300 && Scene.menu.activeMenu == MenuManager.menus.none; s++)
         {
             Host.Wait(1);

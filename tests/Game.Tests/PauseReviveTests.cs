@@ -25,20 +25,6 @@ public class PauseReviveTests : IDisposable
         get { return Scene.stats; }
     }
 
-    // A first launch: the consent accepted, the tutorial skipped, GO tapped; the run falls.
-    void StartRun()
-    {
-        game.Start();
-        Host.Tap("Camera/consent/checkButton");
-        Host.Tap("Camera/consent/okButton");
-        Host.Tap("GridManager/skipButton");
-        Host.Tap("Camera/dialog/okButton");
-        Host.Wait(5);
-        Assert.Null(Host.Tap("GridManager/goButton"));
-        Host.Wait(3);
-        Assert.True(Grid.alive);
-    }
-
     // The run is paused: it stands still on the pause screen.
     static void AssertPaused()
     {
@@ -78,7 +64,7 @@ public class PauseReviveTests : IDisposable
     [Fact]
     public void PauseThenContinueResumesTheSameRunByTheButtonTheBackKeyOrAfterTheAppLeft()
     {
-        StartRun();
+        game.StartFirstRun();
         int size = Grid.player.size;
         Assert.Null(Host.Tap("GridManager/pauseButton"));
         AssertPaused();
@@ -104,7 +90,7 @@ public class PauseReviveTests : IDisposable
     [Fact]
     public void QuittingFromPauseAsksThenEndsTheRunAtTheEndScreen()
     {
-        StartRun();
+        game.StartFirstRun();
         Host.Tap("GridManager/pauseButton");
         Assert.Null(Host.Tap("Camera/endLevelMenu/quitButton"));
         Assert.Contains("Camera/dialog/question: DO YOU REALLY WANT TO END THIS RUN?", Host.Texts());
@@ -125,7 +111,7 @@ public class PauseReviveTests : IDisposable
     [Fact]
     public void ARevivePaysItsTokensAndGoesOnAtSize16AndWithTooFewTokensOpensTheMegatokenShop()
     {
-        StartRun();
+        game.StartFirstRun();
         DieAfter100Meters();
         Assert.Contains("GridManager/reviveDialog/reviveCostTxt: 1", Host.Texts());
         Assert.Contains("GridManager/reviveDialog/tokensInDialog: 3", Host.Texts());
@@ -164,7 +150,7 @@ public class PauseReviveTests : IDisposable
     [Fact]
     public void ThereIsNoReviveBefore100MetersAndThreeARunCost1Then3Then9Tokens()
     {
-        StartRun();
+        game.StartFirstRun();
         ReviveMission.nextDifficult = 1;
         Grid.player.changeSize(0);
         Host.Frames(1);

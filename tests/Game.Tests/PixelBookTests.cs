@@ -26,20 +26,15 @@ public class PixelBookTests : IDisposable
     // at the next launch, on the main menu.
     void Player(int pixels, int walls, int gems = 0)
     {
-        game.Start();
-        Host.Tap("Camera/consent/checkButton");
-        Host.Tap("Camera/consent/okButton");
-        Scene.stats.showTutorial = true;
-        Scene.stats.starSizeDisplayed = true;
-        Scene.menu.isSeeMenuTutorial = -1;
-        Scene.stats.allColoretPixels = pixels;
-        Wall.completedLevels = walls;
-        Wall.addPixelsFromEndGame();
-        ColorManager.sets[0].collectibleCollected = gems;
-        Scene.stats.savePrefs();
-        Host.Quit();
-        game.Start();
-        Assert.Equal(MenuManager.menus.mainMenu, Scene.menu.activeMenu);
+        game.StartPastTheTutorial(() =>
+        {
+            Scene.stats.starSizeDisplayed = true;
+            Scene.menu.isSeeMenuTutorial = -1;
+            Scene.stats.allColoretPixels = pixels;
+            Wall.completedLevels = walls;
+            Wall.addPixelsFromEndGame();
+            ColorManager.sets[0].collectibleCollected = gems;
+        });
     }
 
     // Taps one after the other, each time until the screen has come.

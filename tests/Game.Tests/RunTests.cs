@@ -26,20 +26,6 @@ public class RunTests : IDisposable
         get { return Scene.stats; }
     }
 
-    // A first launch: the consent accepted, the tutorial skipped, GO tapped; the run falls.
-    void StartRun()
-    {
-        game.Start();
-        Host.Tap("Camera/consent/checkButton");
-        Host.Tap("Camera/consent/okButton");
-        Host.Tap("GridManager/skipButton");
-        Host.Tap("Camera/dialog/okButton");
-        Host.Wait(5);
-        Assert.Null(Host.Tap("GridManager/goButton"));
-        Host.Wait(3);
-        Assert.True(Grid.alive);
-    }
-
     // Empties the whole grid (as the tutorial does before its megapixel part) and gives the line n
     // lines below the pixel.
     internal static LinkedListNode<GridManager.Line> ClearedLineBelow(int n)
@@ -147,7 +133,7 @@ public class RunTests : IDisposable
     [Fact]
     public void ARunSteeredLeftAndRightEndsOnTheEndScreenWithItsDistancePixelsAndCoins()
     {
-        StartRun();
+        game.StartFirstRun();
         int start = Grid.player.mainPos;
         Host.Touch(100, 400, 0.3f);
         Assert.True(Grid.player.mainPos < start);
@@ -180,7 +166,7 @@ public class RunTests : IDisposable
     [Fact]
     public void PaintingAShapeScoresItsPixelsAndAFullBoosterGrowsAMegapixel()
     {
-        StartRun();
+        game.StartFirstRun();
         int size = Grid.player.size, pixels = Stats.coloredPixels;
         Shape(ClearedLineBelow(3), 5, Grid.player.maxPos + 2);   // a box of 8 beside the pixel's path
         Host.Wait(0.5f);
@@ -209,7 +195,7 @@ public class RunTests : IDisposable
     [Fact]
     public void ACoinIsCountedAWhitePixelGrowsThePixelAndAShapesPixelShrinksIt()
     {
-        StartRun();
+        game.StartFirstRun();
         int size = Grid.player.size, coins = Stats.coins;
         LinkedListNode<GridManager.Line> line = ClearedLineBelow(3);
         gridObjectGenerator.genOneCoin(line, Grid.player.mainPos);
@@ -232,7 +218,7 @@ public class RunTests : IDisposable
     [Fact]
     public void ANewBestShowsTheHighScoreScreenAndARunBelowItTheEndScreen()
     {
-        StartRun();
+        game.StartFirstRun();
         Wall(ClearedLineBelow(3));
         Host.Wait(1);
         Assert.False(Grid.alive);

@@ -21,19 +21,14 @@ public class ShopTests : IDisposable
     // saves it, the menus' help seen) with these coins and finished missions, at the next launch.
     void Player(int coins, int missions, bool tutorialMissionsDone = false)
     {
-        game.Start();
-        Host.Tap("Camera/consent/checkButton");
-        Host.Tap("Camera/consent/okButton");
-        Scene.stats.showTutorial = true;
-        Scene.stats.starSizeDisplayed = true;
-        Scene.menu.isSeeMenuTutorial = -1;
-        Scene.stats.finishedMissions = missions;
-        if (tutorialMissionsDone) Scene.stats.missionManager.tutorialMissionGenerated = MissionManager.missionOrderTutorial.Length + 100;
-        Scene.stats.addCoin(coins);
-        Scene.stats.savePrefs();
-        Host.Quit();
-        game.Start();
-        Assert.Equal(MenuManager.menus.mainMenu, Scene.menu.activeMenu);
+        game.StartPastTheTutorial(() =>
+        {
+            Scene.stats.starSizeDisplayed = true;
+            Scene.menu.isSeeMenuTutorial = -1;
+            Scene.stats.finishedMissions = missions;
+            if (tutorialMissionsDone) Scene.stats.missionManager.tutorialMissionGenerated = MissionManager.missionOrderTutorial.Length + 100;
+            Scene.stats.addCoin(coins);
+        });
     }
 
     // Taps one after the other, each time until the screen has come.

@@ -23,14 +23,8 @@ public class SocialTests : IDisposable
     // A first launch played to the end screen: consent, the tutorial skipped, one run.
     void FirstRun(bool connectedBefore)
     {
-        game.Start();
+        game.StartFirstRun();
         Scene.stats.anyConnectedToFB = connectedBefore;
-        Host.Tap("Camera/consent/checkButton");
-        Host.Tap("Camera/consent/okButton");
-        Host.Tap("GridManager/skipButton");
-        Host.Tap("Camera/dialog/okButton");
-        Host.Wait(5);
-        Host.Tap("GridManager/goButton");
         for (int s = 0; s < 300 && Scene.menu.activeMenu == MenuManager.menus.none; s++)
         {
             Host.Wait(1);

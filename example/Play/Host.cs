@@ -186,11 +186,16 @@ public static class Host
         return found;
     }
 
-    // The object at a path as PathOf writes it: "name#2" is the third child of that name.
+    // The object at a path as PathOf writes it (the first root of its name, then its children): "name#2"
+    // is the third child of that name.
     public static GameObject Find(string path)
     {
         string[] parts = path.Split('/');
-        GameObject t = EngineHost.Find(parts[0]);
+        GameObject t = null;
+        foreach (GameObject root in EngineHost.Roots)
+        {
+            if (t == null && root.name == parts[0]) t = root;
+        }
         for (int i = 1; i < parts.Length && t != null; i++)
         {
             string[] w = parts[i].Split('#');

@@ -12,7 +12,6 @@ public class PromoBox : MonoBehaviour
 	public tk2dTextMesh title;
 	public tk2dTextMesh price;
 	public tk2dTextMesh note;
-	public Transform shapeHolder;
 
 	public Action checkIsBought;
 
@@ -124,7 +123,6 @@ public class PromoBox : MonoBehaviour
 				list.AddLast(l);
 			}
 		}
-		Transform holder = shapeHolder != null ? shapeHolder : transform;
 		int shapePos = gridObjectGenerator.gridObjects[id].genFce(list.First, 1, 7);
 		float yy = (7 - shapePos / 2) * 5;
 		for (LinkedListNode<GridManager.Line> node = list.First; node != null && node.Value.id == 1; node = node.Next)
@@ -135,7 +133,7 @@ public class PromoBox : MonoBehaviour
 				int xx = node.Value.obstacles.Pop();
 				if (GridData.pool.Count == 0) continue;
 				Transform child = GridData.pool.Pop();
-				child.parent = holder;
+				child.parent = transform;
 				child.localPosition = new Vector3(-70 + xx * 10, yy, -0.2f);
 				child.GetComponent<tk2dSprite>().color = ColorManager.okColor;
 				child.gameObject.SetActive(true);

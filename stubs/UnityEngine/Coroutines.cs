@@ -1,10 +1,8 @@
 // Stands in for part of the Unity engine: coroutines and what they can wait for.
 // yield return null (or anything else not below): the next frame, after Update;
-// WaitForSeconds: game time; WaitForEndOfFrame: the end of this frame; WaitForFixedUpdate: the next frame;
-// an IEnumerator: runs it inside this one; a Coroutine: waits until it has finished.
+// WaitForSeconds: game time; WaitForEndOfFrame: the end of this frame; WaitForFixedUpdate: the next frame.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -28,20 +26,19 @@ namespace UnityEngine
 
     public sealed class Coroutine
     {
-        internal enum Wait { NextFrame, Seconds, EndOfFrame, Other }
+        internal enum Wait { NextFrame, Seconds, EndOfFrame }
 
         internal readonly MonoBehaviour owner;
-        readonly Stack<IEnumerator> routines = new Stack<IEnumerator>();
+        readonly IEnumerator routine;
         internal Wait wait;
         internal int frame;
         internal float until;
-        internal Coroutine other;
         internal bool done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            routines.Push(routine);
+            this.routine = routine;
         }
 
         // Whether the frame loop may resume it now (endOfFrame: in the end-of-frame pass).
@@ -50,53 +47,39 @@ namespace UnityEngine
             if (done) return false;
             if (endOfFrame) return wait == Wait.EndOfFrame;
             if (wait == Wait.EndOfFrame || frame >= EngineHost.frame) return false;
-            if (wait == Wait.Seconds) return Time.time >= until;
-            if (wait == Wait.Other) return other == null || other.done;
-            return true;
+            return wait != Wait.Seconds || Time.time >= until;
         }
 
-        // Runs until the next yield that waits, or to the end.
+        // Runs until the next yield, or to the end.
         internal void Step()
         {
-            while (!done)
+            if (done) return;
+            bool more;
+            try
             {
-                IEnumerator top = routines.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    done = true;
-                    EngineHost.Report(e);
-                    return;
-                }
-                if (done) return;
-                if (!more)
-                {
-                    routines.Pop();
-                    if (routines.Count == 0) done = true;
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator)
-                {
-                    routines.Push((IEnumerator)y);
-                    continue;
-                }
-                frame = EngineHost.frame;
-                other = y as Coroutine;
-                if (y is WaitForSeconds)
-                {
-                    wait = Wait.Seconds;
-                    until = Time.time + ((WaitForSeconds)y).seconds;
-                }
-                else if (y is WaitForEndOfFrame) wait = Wait.EndOfFrame;
-                else if (other != null) wait = Wait.Other;
-                else wait = Wait.NextFrame;
+                more = routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                done = true;
+                EngineHost.Report(e);
                 return;
             }
+            if (done) return;
+            if (!more)
+            {
+                done = true;
+                return;
+            }
+            object y = routine.Current;
+            frame = EngineHost.frame;
+            if (y is WaitForSeconds)
+            {
+                wait = Wait.Seconds;
+                until = Time.time + ((WaitForSeconds)y).seconds;
+            }
+            else if (y is WaitForEndOfFrame) wait = Wait.EndOfFrame;
+            else wait = Wait.NextFrame;
         }
     }
 }

@@ -114,11 +114,6 @@ namespace UnityEngine
             Send(methodName, value, true, SendMessageOptions.RequireReceiver);
         }
 
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            Send(methodName, value, true, options);
-        }
-
         // Calls the method of that name (public or not, with the value or without a parameter) on
         // every MonoBehaviour of this object.
         internal void Send(string methodName, object value, bool hasValue, SendMessageOptions options)

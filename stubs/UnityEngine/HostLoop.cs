@@ -31,21 +31,6 @@ namespace UnityEngine
             }
         }
 
-        // "Root/child/grandchild": the first root of that name, then Transform.FindChild.
-        public static GameObject Find(string path)
-        {
-            int slash = path.IndexOf('/');
-            string rootName = slash < 0 ? path : path.Substring(0, slash);
-            foreach (GameObject root in Roots)
-            {
-                if (root.name != rootName) continue;
-                if (slash < 0) return root;
-                Transform t = root.transform.FindChild(path.Substring(slash + 1));
-                return t != null ? t.owner : null;
-            }
-            return null;
-        }
-
         // One frame: pending Start()s, Update() on every active and enabled script (in creation
         // order), coroutines waiting for the next frame or for their time, then those waiting for
         // the end of the frame, then the Destroy()s of the frame.
@@ -74,12 +59,11 @@ namespace UnityEngine
             Resume(false);
             Resume(true);
 
-            while (toDestroy.Count > 0)
+            foreach (Object o in toDestroy)
             {
-                Object o = toDestroy[0];
-                toDestroy.RemoveAt(0);
-                DestroyNow(o);
+                o.destroyed = true;
             }
+            toDestroy.Clear();
         }
 
         public static void ApplicationPause(bool paused)
@@ -175,57 +159,6 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children.ToArray())
             {
                 if (child.owner.active) Deactivate(child.owner);
-            }
-        }
-
-        static void DestroyNow(Object o)
-        {
-            if (o.destroyed) return;
-            GameObject go = o as GameObject;
-            if (go != null)
-            {
-                if (go.activeInHierarchy) Deactivate(go);
-                Transform parent = go.transform.parentT;
-                if (parent != null) parent.children.Remove(go.transform);
-                Forget(go);
-                return;
-            }
-            if (o is Transform)
-            {
-                Debug.LogError("Destroying the Transform component is not permitted: destroy the GameObject.");
-                return;
-            }
-            Component c = o as Component;
-            if (c != null)
-            {
-                MonoBehaviour b = c as MonoBehaviour;
-                if (b != null)
-                {
-                    b.Sleep();
-                    behaviours.Remove(b);
-                }
-                if (c.owner != null) c.owner.components.Remove(c);
-            }
-            o.destroyed = true;
-        }
-
-        static void Forget(GameObject go)
-        {
-            go.destroyed = true;
-            objects.Remove(go);
-            foreach (Component c in go.components)
-            {
-                c.destroyed = true;
-                MonoBehaviour b = c as MonoBehaviour;
-                if (b != null)
-                {
-                    StopCoroutines(b);
-                    behaviours.Remove(b);
-                }
-            }
-            foreach (Transform child in go.transform.children)
-            {
-                Forget(child.owner);
             }
         }
 

@@ -62,15 +62,11 @@ namespace UnityEngine
             return (T)Cloner.Clone(original);
         }
 
-        // Carried out at the end of the frame (EngineHost.Frame), as Unity does.
+        // Carried out at the end of the frame (EngineHost.Frame), as Unity does: the object is "null"
+        // from then on. The game destroys only textures, which have nothing else to free.
         public static void Destroy(Object obj)
         {
             if (!ReferenceEquals(obj, null) && !EngineHost.toDestroy.Contains(obj)) EngineHost.toDestroy.Add(obj);
-        }
-
-        internal Object ShallowCopy()
-        {
-            return (Object)MemberwiseClone();
         }
     }
 
@@ -83,14 +79,7 @@ namespace UnityEngine
         public static Object Clone(Object original)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject source = original as GameObject;
-            if (source == null && original is Component) source = ((Component)original).owner;
-            if (source == null)
-            {
-                Object copy = original.ShallowCopy();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject source = original as GameObject ?? ((Component)original).owner;
 
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             List<Component> sources = new List<Component>();
@@ -122,15 +111,7 @@ namespace UnityEngine
             foreach (Component c in source.components)
             {
                 if (c is Transform) continue;
-                Component copy;
-                try
-                {
-                    copy = (Component)Activator.CreateInstance(c.GetType(), true);
-                }
-                catch (MissingMethodException)
-                {
-                    copy = (Component)RuntimeHelpers.GetUninitializedObject(c.GetType());
-                }
+                Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
                 clone.Attach(copy);
                 map[c] = copy;
                 sources.Add(c);

@@ -158,84 +158,36 @@ namespace UnityEngine
         }
     }
 
+    // The game only sets a mesh's data (nothing draws it or reads it back).
     public class Mesh : Object
     {
-        Vector3[] meshVertices = new Vector3[0];
-        Vector2[] meshUv = new Vector2[0];
-        int[] meshTriangles = new int[0];
-        Color[] meshColors = new Color[0];
-        internal bool dynamic;
-        internal MeshFilter user;
-
-        internal Mesh()
-        {
-        }
-
-        internal Mesh(Mesh source)
-        {
-            meshVertices = source.meshVertices;
-            meshUv = source.meshUv;
-            meshTriangles = source.meshTriangles;
-            meshColors = source.meshColors;
-            name = source.name + " Instance";
-        }
-
-        // Reading gives a copy, as in Unity.
-        public Vector3[] vertices
-        {
-            get { return (Vector3[])meshVertices.Clone(); }
-            set { meshVertices = (Vector3[])value.Clone(); }
-        }
-
-        public Vector2[] uv
-        {
-            get { return (Vector2[])meshUv.Clone(); }
-            set { meshUv = (Vector2[])value.Clone(); }
-        }
-
-        public int[] triangles
-        {
-            get { return (int[])meshTriangles.Clone(); }
-            set { meshTriangles = (int[])value.Clone(); }
-        }
-
-        public Color[] colors
-        {
-            get { return (Color[])meshColors.Clone(); }
-            set { meshColors = (Color[])value.Clone(); }
-        }
+        public Vector3[] vertices;
+        public Vector2[] uv;
+        public int[] triangles;
+        public Color[] colors;
 
         public void Clear()
         {
-            meshVertices = new Vector3[0];
-            meshUv = new Vector2[0];
-            meshTriangles = new int[0];
-            meshColors = new Color[0];
+            vertices = new Vector3[0];
+            uv = new Vector2[0];
+            triangles = new int[0];
+            colors = new Color[0];
         }
 
+        // A hint for the renderer: there is none.
         public void MarkDynamic()
         {
-            dynamic = true;
         }
     }
 
     public class MeshFilter : Component
     {
-        Mesh shared;
+        [NonSerialized] Mesh own;
 
-        // As in Unity: the filter's own copy of the mesh (a new empty one if it had none).
+        // The filter's own mesh (a clone's filter gets a new one).
         public Mesh mesh
         {
-            get
-            {
-                if (shared == null || shared.user != this)
-                {
-                    shared = shared == null ? new Mesh() : new Mesh(shared);
-                    shared.user = this;
-                }
-                return shared;
-            }
-            set { shared = value; }
+            get { return own ?? (own = new Mesh()); }
         }
     }
 

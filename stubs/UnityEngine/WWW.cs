@@ -23,7 +23,6 @@ namespace UnityEngine
     public class WWW
     {
         readonly string url;
-        readonly WWWForm form;
 
         public WWW(string url)
         {
@@ -34,7 +33,6 @@ namespace UnityEngine
         public WWW(string url, WWWForm form)
         {
             this.url = url;
-            this.form = form;
         }
 
         public string error

@@ -14,7 +14,7 @@ public class tk2dTextMesh : MonoBehaviour
 
 	public const float GlyphHeight = 20f;
 
-	private string _text = string.Empty;
+	public string text = string.Empty;
 
 	public tk2dFontData font;
 
@@ -34,18 +34,6 @@ public class tk2dTextMesh : MonoBehaviour
 
 	public bool changeOneSpaceToLineBreak;
 
-	public string text
-	{
-		get
-		{
-			return _text;
-		}
-		set
-		{
-			_text = value;
-		}
-	}
-
 	public float LineSpacing
 	{
 		get
@@ -62,11 +50,11 @@ public class tk2dTextMesh : MonoBehaviour
 	{
 		get
 		{
-			if (string.IsNullOrEmpty(_text))
+			if (string.IsNullOrEmpty(text))
 			{
 				return string.Empty;
 			}
-			string shown = Language.Get(_text);
+			string shown = Language.Get(text);
 			if (changeOneSpaceToLineBreak)
 			{
 				int space = shown.IndexOf(' ');

@@ -93,7 +93,7 @@ public class BillingTests : IDisposable
 
         Assert.Null(Host.Tap("Camera/shopMainMenu/holder/removeAds"));
         Assert.True(Scene.stats.buyNoOffer);
-        Assert.False(EngineHost.Find("Camera/shopMainMenu/holder/removeAds").activeSelf);
+        Assert.False(Host.Find("Camera/shopMainMenu/holder/removeAds").activeSelf);
         Assert.Empty(EngineHost.Exceptions);
         Host.Quit();
 
@@ -106,10 +106,10 @@ public class BillingTests : IDisposable
         Assert.Equal(2, Scene.stats.gainCoinMultiplier);
         Assert.True(Scene.stats.boughtShapeCreator);
         Open("coinShop");
-        Assert.True(EngineHost.Find("Camera/coinShopMenu/holder/doublerButton/equiped").activeSelf);
+        Assert.True(Host.Find("Camera/coinShopMenu/holder/doublerButton/equiped").activeSelf);
         Assert.NotNull(Host.Tap("Camera/coinShopMenu/holder/doublerButton"));   // bought: the button is off
         Back("coinShopMenu");
-        Assert.False(EngineHost.Find("Camera/shopMainMenu/holder/removeAds").activeSelf);   // no offer any more
+        Assert.False(Host.Find("Camera/shopMainMenu/holder/removeAds").activeSelf);   // no offer any more
     }
 
     [Fact]
@@ -131,7 +131,7 @@ public class BillingTests : IDisposable
         Host.Key("Escape");
         Host.Wait(5);
         Assert.Equal(MenuManager.menus.endGameMenu, Scene.menu.activeMenu);
-        int picked = int.Parse(EngineHost.Find("Camera/endLevelMenu/gain/gainCoin").GetComponent<tk2dTextMesh>().text);
+        int picked = int.Parse(Host.Find("Camera/endLevelMenu/gain/gainCoin").GetComponent<tk2dTextMesh>().text);
         Assert.True(picked > 0);
         Assert.Equal(2 * picked, afterRun);
         Assert.Equal(2 * picked + 2 * reward, Scene.stats.coins);   // the first mission was done in the run

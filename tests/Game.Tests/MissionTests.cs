@@ -44,7 +44,7 @@ public class MissionTests : IDisposable
 
     static string Text(string path)
     {
-        return EngineHost.Find(path).GetComponent<tk2dTextMesh>().text;
+        return Host.Find(path).GetComponent<tk2dTextMesh>().text;
     }
 
     [Fact]

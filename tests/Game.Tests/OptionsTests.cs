@@ -108,7 +108,7 @@ public class OptionsTests : IDisposable
         // the pixel book's button shows one row after another: the friends' rows are left out
         Host.Tap("Camera/statsMenu/zTopMenuHolder/Left/buttonBack");
         Host.Wait(1);
-        tk2dTextMesh cycling = EngineHost.Find("Camera/pixelBook/holder/statsButton/text").GetComponent<tk2dTextMesh>();
+        tk2dTextMesh cycling = Host.Find("Camera/pixelBook/holder/statsButton/text").GetComponent<tk2dTextMesh>();
         HashSet<string> rows = new HashSet<string>();
         for (int i = 0; i < 20; i++)
         {
@@ -165,7 +165,7 @@ public class OptionsTests : IDisposable
         Host.Tap("Camera/optionsMenu/about/eula");
         Assert.Equal(new[] { "https://legal.example/legalapp/WEBTERMS/US/fr/PC/", "http://legal.example/legalapp/mobileeula/US/fr/GM/" }, Application.OpenedURLs);
         Host.Key("Escape");   // the back key closes the about screen first
-        Assert.False(EngineHost.Find("Camera/optionsMenu/about").activeSelf);
+        Assert.False(Host.Find("Camera/optionsMenu/about").activeSelf);
         Assert.Equal(MenuManager.menus.options, Scene.menu.activeMenu);
 
         Host.Tap(Options + "moveUp0");   // the credits, and back to the options

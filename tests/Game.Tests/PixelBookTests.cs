@@ -93,13 +93,13 @@ public class PixelBookTests : IDisposable
     public void TheWallsListShowsEachWallsProgressOpensTheReachedOnesAndMarksANewWallUntilItIsSeen()
     {
         Player(1500, 1);
-        Assert.True(EngineHost.Find("Camera/mainMenu/nearDown-control/WallButton/newLabel").activeSelf);
+        Assert.True(Host.Find("Camera/mainMenu/nearDown-control/WallButton/newLabel").activeSelf);
         Tap("Camera/mainMenu/nearDown-control/WallButton");
-        Assert.True(EngineHost.Find("Camera/pixelBook/holder/pixelWallsButton/newLabel").activeSelf);
+        Assert.True(Host.Find("Camera/pixelBook/holder/pixelWallsButton/newLabel").activeSelf);
         Tap("Camera/pixelBook/holder/pixelWallsButton");
         Shows("Camera/pixelWallsMenu/wall1/condition: YOU HAVE PAINTED 1000 PIXELS", "Camera/pixelWallsMenu/wall2/condition: 500 / 2000",
             "Camera/pixelWallsMenu/wall3/condition: FILL PIXEL WALL 2 (3000 PIXELS) TO UNLOCK");
-        Assert.True(EngineHost.Find("Camera/pixelWallsMenu/wall1/newLabel").activeInHierarchy);
+        Assert.True(Host.Find("Camera/pixelWallsMenu/wall1/newLabel").activeInHierarchy);
         Assert.Equal("the button at Camera/pixelWallsMenu/wall3 is inactive", Host.Tap("Camera/pixelWallsMenu/wall3"));
 
         Tap("Camera/pixelWallsMenu/wall2");
@@ -110,17 +110,17 @@ public class PixelBookTests : IDisposable
         Tap("Camera/pixelWallsMenu/wall1");
         Shows("Camera/pixelWallMenu/progress: 1000 / 1000");
         Tap("Camera/pixelWallMenu/Left/buttonBack");
-        Assert.False(EngineHost.Find("Camera/pixelWallsMenu/wall1/newLabel").activeInHierarchy);
+        Assert.False(Host.Find("Camera/pixelWallsMenu/wall1/newLabel").activeInHierarchy);
         Host.Key("Escape");
         Host.Wait(2);
-        Assert.False(EngineHost.Find("Camera/pixelBook/holder/pixelWallsButton/newLabel").activeSelf);
+        Assert.False(Host.Find("Camera/pixelBook/holder/pixelWallsButton/newLabel").activeSelf);
         Assert.Empty(EngineHost.Exceptions);
 
         Scene.stats.savePrefs();
         Host.Quit();
         game.Start();
         Tap("Camera/mainMenu/nearDown-control/WallButton", "Camera/pixelBook/holder/pixelWallsButton");
-        Assert.False(EngineHost.Find("Camera/pixelWallsMenu/wall1/newLabel").activeInHierarchy);
+        Assert.False(Host.Find("Camera/pixelWallsMenu/wall1/newLabel").activeInHierarchy);
     }
 
     [Fact]
@@ -148,7 +148,7 @@ public class PixelBookTests : IDisposable
         game.Start();
         Assert.Equal(coins + ColorManager.sets[0].reward, Scene.stats.coins);
         Tap("Camera/mainMenu/nearDown-control/WallButton", "Camera/pixelBook/holder/collectiblesButton");
-        Assert.False(EngineHost.Find("Camera/collectibleMenu/scroller/prefab(Clone)/collectButton").activeInHierarchy);
+        Assert.False(Host.Find("Camera/collectibleMenu/scroller/prefab(Clone)/collectButton").activeInHierarchy);
         Assert.Equal(coins + ColorManager.sets[0].reward, Scene.stats.coins);
     }
 
@@ -197,7 +197,7 @@ public class PixelBookTests : IDisposable
         Host.Wait(2);
         Assert.Equal(MenuManager.menus.pixelWall, Scene.menu.activeMenu);
         Shows("Camera/pixelWallMenu/title: GLOBAL WALL", "Camera/pixelWallMenu/progress: THE GLOBAL WALL NEEDS AN INTERNET CONNECTION.");
-        Assert.False(EngineHost.Find("Camera/pixelWallMenu/collectButton").activeInHierarchy);
+        Assert.False(Host.Find("Camera/pixelWallMenu/collectButton").activeInHierarchy);
         Wall.collectTears();
         Assert.Equal(0, Wall.globalDataProgres);
         Assert.Equal(1, Wall.completedLevels);

@@ -17,7 +17,7 @@ public class SocialTests : IDisposable
 
     static bool DialogShown()
     {
-        return EngineHost.Find("Camera/dialog").activeInHierarchy;
+        return Host.Find("Camera/dialog").activeInHierarchy;
     }
 
     // A first launch played to the end screen: consent, the tutorial skipped, one run.

@@ -16,7 +16,7 @@ public class StartTests : IDisposable
 
     static bool Shown(string path)
     {
-        return EngineHost.Find(path).activeInHierarchy;
+        return Host.Find(path).activeInHierarchy;
     }
 
     [Fact]
@@ -51,13 +51,7 @@ public class StartTests : IDisposable
     [Fact]
     public void ALaunchAfterAFinishedRunShowsTheMainMenuWithTheSavedCoins()
     {
-        game.Start();
-        Host.Tap("Camera/consent/checkButton");
-        Host.Tap("Camera/consent/okButton");
-        Host.Tap("GridManager/skipButton");
-        Host.Tap("Camera/dialog/okButton");
-        Host.Wait(5);
-        Assert.Null(Host.Tap("GridManager/goButton"));
+        game.StartFirstRun();
         for (int s = 0; s < 300 && Scene.menu.activeMenu == MenuManager.menus.none; s++)
         {
             Host.Wait(1);

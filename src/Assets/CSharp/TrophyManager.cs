@@ -7,7 +7,6 @@ using Prime31;
 // can't be had here, so an achievement is only recorded in achieved and printed.
 public class TrophyManager : MonoBehaviour
 {
-	public const int skillMovesInRow = 3;
 	public const float skillMovesTime = 10f;
 
 	public bool noMove10sec;

@@ -95,11 +95,7 @@ public class PixelWallSelect : MonoBehaviour
 
     public void wallClick(string param)
     {
-        int i;
-        if (!int.TryParse(param, out i) || i < 0 || i >= buttons.Length)
-        {
-            return;
-        }
+        int i = int.Parse(param);
         if (stats.allColoretPixels >= PixelWallMenu.limitToPassLevel[i])
         {
             see[i] = true;

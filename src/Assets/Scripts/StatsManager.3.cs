@@ -194,7 +194,6 @@ public partial class StatsManager : MonoBehaviour
     public int shootedShapes;
     public int megagems;
     public int destroyerCrashed;
-    public int differentShapes;
     public int lastShapeId = -1;
     public int lastStepsWithColoredPixels;
     public int lastStepsWhenCollectCoin;
@@ -321,6 +320,12 @@ public partial class StatsManager : MonoBehaviour
     private int nextAccelerateSteps = metersToAccelerate * 10;
     private List<int> shapesPaintedInRun = new List<int>();
     private TickerManager ticker = new TickerManager();
+
+    //shapes of different kinds painted in this run
+    public int differentShapes
+    {
+        get { return shapesPaintedInRun.Count; }
+    }
 
     void Awake()
     {
@@ -537,11 +542,7 @@ public partial class StatsManager : MonoBehaviour
         GoogleIABManager.queryInventorySucceededEvent -= inAppProductsReceived;
         GoogleIABManager.queryInventorySucceededEvent += inAppProductsReceived;
 
-        for (int i = 0; i < allCoinsInMenus.Length; i++)
-        {
-            allCoinsInMenus[i].text = coins.ToString();
-            allCoinsInMenus[i].Commit();
-        }
+        addCoin(0);   //writes the menus' coin texts
         allCoins.reset(coins);
         //the run's painted pixels counter: the tutorial's paint lesson counts on it before any run resets it
         colPixelUpdater.reset(0);
@@ -618,7 +619,6 @@ public partial class StatsManager : MonoBehaviour
         shootedShapes = 0;
         megagems = 0;
         destroyerCrashed = 0;
-        differentShapes = 0;
         lastStepsWithColoredPixels = 0;
         lastStepsWhenCollectCoin = 0;
         maxStepsWithoutColoredpixelsInFall = 0;
@@ -724,9 +724,7 @@ public partial class StatsManager : MonoBehaviour
             if (!shapesPaintedInRun.Contains(shapeIndex))
             {
                 shapesPaintedInRun.Add(shapeIndex);
-                differentShapes++;
             }
-            lastShapeId = shapeIndex;
             missionManager.sendAllmissions(3, shapeIndex);
         }
         return pixels;
@@ -1142,28 +1140,23 @@ public partial class StatsManager : MonoBehaviour
     //dialog callback: num 0 from the end screen (the missions go on after it), 1 from the leaderboard
     public void showFBConnectDialog(int num, string str = "")
     {
-        if (FacebookAndroid.isSessionValid())
+        DialogContainer.CallBack goOn = delegate(int n, string s)
         {
             if (num == 0)
             {
                 startMissionUpdate = 0.5f;
             }
+        };
+        if (FacebookAndroid.isSessionValid())
+        {
+            goOn(num, str);
             return;
         }
         dialog.initFacebookReminder(delegate(int n, string s)
         {
             facebookLoginConfirmed(n, s);
-            if (num == 0)
-            {
-                startMissionUpdate = 0.5f;
-            }
-        }, delegate(int n, string s)
-        {
-            if (num == 0)
-            {
-                startMissionUpdate = 0.5f;
-            }
-        }, num == 0, anyConnectedToFB);
+            goOn(n, s);
+        }, goOn, num == 0, anyConnectedToFB);
     }
 
     //dialog callback of "you die too quickly": 1 opens the options, 0 goes on
@@ -1231,16 +1224,18 @@ public partial class StatsManager : MonoBehaviour
     {
         FacebookManager.sessionOpenedEvent -= logInFacebook;
         FacebookManager.loginFailedEvent -= failLogin;
-        facebookLoginInProgres = false;
-        facebookTryLogin = false;
-        menuManager.optionsMenu.GetComponent<OptionsMenu>().updateFacebookButton();
-        dialog.initDialog(Language.Get("FACEBOOK_LOGIN_FAILED"), Language.Get("OK"));
+        facebookFailed();
     }
 
     public void failReauth(P31Error error)
     {
         FacebookManager.reauthorizationFailedEvent -= failReauth;
         FacebookManager.reauthorizationSucceededEvent -= facebookReautorizedOK;
+        facebookFailed();
+    }
+
+    void facebookFailed()
+    {
         facebookLoginInProgres = false;
         facebookTryLogin = false;
         menuManager.optionsMenu.GetComponent<OptionsMenu>().updateFacebookButton();

@@ -161,7 +161,7 @@ public class BonusItem : MonoBehaviour
             if (cost > stats.coins)
             {
                 shop.backIndex = bId;
-                stats.dialog.initDialog(text, Language.Get("BUY_COINS"), Language.Get("BACK"), stats.menuManager.initCoinMenuCallback, 0, string.Empty, (int n, string s) => { shop.backIndex = -1; }, 0, string.Empty, cost);
+                noCoins(text, Language.Get("BACK"), cost);
             }
             else
             {
@@ -171,7 +171,7 @@ public class BonusItem : MonoBehaviour
         else if (cost > stats.coins)
         {
             shop.backIndex = bId;
-            stats.dialog.initDialog(Language.Get("DIALOG_NO_COINS"), Language.Get("BUY_COINS"), Language.Get("OK"), stats.menuManager.initCoinMenuCallback, 0, string.Empty, (int n, string s) => { shop.backIndex = -1; }, 0, string.Empty, cost);
+            noCoins(Language.Get("DIALOG_NO_COINS"), Language.Get("OK"), cost);
         }
         else
         {
@@ -194,7 +194,13 @@ public class BonusItem : MonoBehaviour
         }
         else
         {
-            stats.dialog.initDialog(Language.Get("DIALOG_NO_COINS"), Language.Get("BUY_COINS"), Language.Get("OK"), stats.menuManager.initCoinMenuCallback, 0, string.Empty, (int n, string s) => { shop.backIndex = -1; }, 0, string.Empty, cost);
+            noCoins(Language.Get("DIALOG_NO_COINS"), Language.Get("OK"), cost);
         }
+    }
+
+    //not enough coins: to the coin shop (the shop reopens the upgrade at shop.backIndex), or back
+    private void noCoins(string text, string back, int cost)
+    {
+        shop.stats.dialog.initDialog(text, Language.Get("BUY_COINS"), back, shop.stats.menuManager.initCoinMenuCallback, 0, string.Empty, (int n, string s) => { shop.backIndex = -1; }, 0, string.Empty, cost);
     }
 }

@@ -71,11 +71,7 @@ public class ShapeCreator : MonoBehaviour
 
     public void toggle(string param)
     {
-        int i;
-        if (!int.TryParse(param, out i) || i < 0 || i >= cells.Length)
-        {
-            return;
-        }
+        int i = int.Parse(param);
         data[i / 8] ^= (byte)(1 << i % 8);
         paint(i);
         showPixels();

@@ -16,6 +16,7 @@ public static partial class Scene
         {
             named[field] = Path(camera, "endLevelMenu/" + field);
         }
+        Button(camera, "endLevelMenu/promoBox", named["promoBox"], "click");
         named["gainCoin"] = Path(camera, "endLevelMenu/gain/gainCoin");
         Path(camera, "endLevelMenu/gain", typeof(TransformXMove));
         Path(camera, "endLevelMenu/gain/gainCoin/CoinDoubler", typeof(blickShower));

@@ -88,12 +88,13 @@ public class PromoBox : MonoBehaviour
 
 	int pickShape()
 	{
-		// a shape on discount already, else one that the missions unlocked and half its price pays
+		// a shape on discount already, else one that half its price pays: a pixel wall's shape whose wall
+		// is filled, the shapes the shop shows a discount for (ShopItem)
 		List<int> affordable = new List<int>();
 		for (int i = 0; i < gridObjectGenerator.gridObjects.Count; i++)
 		{
 			gridObjectGenerator.GridObject shape = gridObjectGenerator.gridObjects[i];
-			if (shape.bought || shape.missionToUnlock < 0 || shape.missionToUnlock > stats.finishedMissions || shape.cost <= 0) continue;
+			if (shape.bought || shape.missionToUnlock >= 0 || stats.allColoretPixels < PixelWallMenu.limitToPassLevel[-shape.missionToUnlock - 1] || shape.cost <= 0) continue;
 			if (DateTime.UtcNow < shape.discountedTo) return i;
 			if (shape.cost / 2 <= stats.coins) affordable.Add(i);
 		}

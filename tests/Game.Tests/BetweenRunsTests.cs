@@ -5,7 +5,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-// Job 14, between runs: what a run unlocked shown after it, the end screen's reminders of the shops,
+// Job 14, between runs: what a run unlocked shown after it, the end screen's reminders of the shops and its promo box,
 // a shop's help on the first visit, the welcome back after a week away with the notification that
 // calls the player back, and the save of everything that the next start reads back.
 public class BetweenRunsTests : IDisposable
@@ -93,6 +93,52 @@ public class BetweenRunsTests : IDisposable
         Host.Wait(3);
         Assert.False(Stats.dialog.gameObject.activeSelf);
         Assert.Equal(0, Stats.lastDeathHatShow);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ThePromoBoxOffersAFilledWallsShapeAtHalfPriceAsItsShopTileShowsAndCharges()
+    {
+        game.StartPastTheTutorial(() =>
+        {
+            Stats.allColoretPixels = 1500;   // pixel wall 1 filled: its shape, KEY (60 coins), waits in the shop
+            PixelWallMenu wall = Scene.menu.pixelWallMenu.GetComponent<PixelWallMenu>();
+            wall.completedLevels = 1;
+            wall.addPixelsFromEndGame();
+            Stats.deathCounter = 2;   // the third death's end screen offers a shape
+            Stats.addCoin(100);
+        });
+        Assert.Null(Host.Tap("Camera/mainMenu/play"));
+        Host.Wait(3);
+        Die();
+        Assert.Contains("Camera/endLevelMenu/promoBox/title: KEY", Host.Texts());
+        Assert.Contains("Camera/endLevelMenu/promoBox/price: 30", Host.Texts());
+        Host.Tap("Camera/dialog/okButton");   // a tip
+        Host.Wait(2);
+        Assert.Null(Host.Tap("Camera/endLevelMenu/promoBox"));
+        Assert.Equal("30", Stats.dialog.coinText.text);
+        Host.Tap("Camera/dialog/cancelButton");
+        Host.Wait(2);
+        Assert.Null(Host.Tap("Camera/endLevelMenu/Down/Left/MainMenu"));
+        Host.Wait(2);
+        Host.Tap("Camera/mainMenu/shop");
+        Host.Wait(2);
+        Host.Tap("Camera/shopMainMenu/holder/shapeShop");
+        Host.Wait(2);
+        Host.Tap("Camera/dialog/okButton");   // the shop's help
+        Host.Wait(2);
+        Host.Scroll(150);
+        string key = Host.Texts().Find(t => t.EndsWith("/name: KEY"));
+        key = key.Substring(0, key.Length - "/name: KEY".Length);
+        Assert.Contains(key + "/discountBG/left: 6H LEFT", Host.Texts());   // the promo box's discount, in the shop
+        Assert.Contains(key + "/buy/CoinText: 30", Host.Texts());
+        Assert.Null(Host.Tap(key));
+        int coins = Stats.coins;
+        Assert.Equal("30", Stats.dialog.coinText.text);
+        Host.Tap("Camera/dialog/okButton");
+        Host.Wait(1);
+        Assert.Equal(coins - 30, Stats.coins);
+        Assert.True(gridObjectGenerator.gridObjects.Find(o => o.name == "KEY").bought);
         Assert.Empty(EngineHost.Exceptions);
     }
 

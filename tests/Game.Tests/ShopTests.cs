@@ -108,6 +108,7 @@ public class ShopTests : IDisposable
         Assert.Equal(coins, Scene.stats.coins);
         Tap("Camera/mainMenu/play");
         Assert.Contains("Camera/sizeSelectMenu/buttons2/downButton/costText: 50", Host.Texts());
+        Assert.Contains("Camera/sizeSelectMenu/button/prevCoins: 50", Host.Texts());   // the size last played
         Tap("Camera/sizeSelectMenu/buttons3");   // size 4: 100 coins and 14 missions, more than is left
         Assert.StartsWith("FINISH 14 MORE MISSIONS", Question());
         Tap("Camera/dialog/cancelButton", "Camera/sizeSelectMenu/buttons2");

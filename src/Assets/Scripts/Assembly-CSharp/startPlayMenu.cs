@@ -61,6 +61,7 @@ public class startPlayMenu : MonoBehaviour
     {
         buttons[num - 1].stats.addCoin(-((buttons[num - 1].mission - buttons[0].stats.finishedMissions) * 25), false);
         buttons[num - 1].pay();
+        DataSaver.SetInt(prevKey, num);
         gridManager.startPlay(num);
         realyPrew = num;
     }

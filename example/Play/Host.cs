@@ -153,6 +153,24 @@ public static class Host
         return sb.ToString();
     }
 
+    // The grid from the pixel's line down to the screen's bottom, a line a row, a character a column:
+    // @ the pixel, # a shape's cell to paint, + painted, o a white pixel, $ a coin, * a gem, ! a power-up, . empty.
+    public static string Field()
+    {
+        const string kinds = ".#+#o$!!!!*!!!";   // by GridData.GridDataType (a cell being painted is still the shape's)
+        PlayerClass p = Scene.grid.player;
+        StringBuilder sb = new StringBuilder();
+        for (LinkedListNode<GridManager.Line> line = p.playerLine; line != null && line.Value.yPos > Scene.grid.cam.transform.position.y; line = line.Next)
+        {
+            for (int c = 0; c < line.Value.objects.Length; c++)
+            {
+                sb.Append(line == p.playerLine && c >= p.minPos && c <= p.maxPos ? '@' : kinds[(int)line.Value.objects[c].type]);
+            }
+            sb.Append('\n');
+        }
+        return sb.ToString();
+    }
+
     // "path: text" for every active text mesh with a text.
     public static List<string> Texts()
     {

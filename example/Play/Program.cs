@@ -7,7 +7,7 @@ using System.Globalization;
 
 public static class Program
 {
-    const string Help = "commands: frames N | wait S | tap PATH | touch X Y [S] | swipe DX | scroll DY | key NAME | pause | resume | show | buttons | quit";
+    const string Help = "commands: frames N | wait S | tap PATH | touch X Y [S] | swipe DX | scroll DY | key NAME | pause | resume | show | buttons | field | quit";
 
     public static void Main(string[] args)
     {
@@ -42,6 +42,7 @@ public static class Program
                 case "resume": Host.Resume(); break;
                 case "show": Console.Write(Host.Show()); before = Host.Texts(); continue;
                 case "buttons": Console.WriteLine(string.Join("\n", Host.Buttons())); continue;
+                case "field": Console.Write(Host.Field()); continue;
                 case "quit": Host.Quit(); return;
                 default: Console.WriteLine(Help); continue;
             }

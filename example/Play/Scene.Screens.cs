@@ -10,6 +10,7 @@ public static partial class Scene
         Screen(camera, "mainMenu", typeof(MainMenuUpdater), typeof(moveStarter));
         Screen(camera, "endLevelMenu", typeof(PauseScript), typeof(moveStarter));
         Screen(camera, "highScoreMenu");
+        Button(camera, "highScoreMenu", menuRoot, "initEndGameMenu");   // tapped anywhere, it goes on to the end screen (as the back key)
         Screen(camera, "shapeShopMenu", typeof(ShopScript));
         Screen(camera, "sizeSelectMenu", typeof(startPlayMenu));
         Screen(camera, "optionsMenu", typeof(OptionsMenu));

@@ -23,9 +23,10 @@ public static partial class Scene
         named["pixelWallButtonLabel"] = Path(camera, "endLevelMenu/pixelWallButton/label");
         Path(camera, "endLevelMenu/distanceCoinText/doubleIco");
         Path(camera, "endLevelMenu/rewardMissionLevel/coin", typeof(tk2dSprite));
+        Button(camera, "endLevelMenu/missionAnimBG", stats.transform, "showLeaderboard");   // tapped, the mission level's panel gives way to the board
         foreach (string level in new[] { "prewMissionLevel", "aktualMissionLevel", "nextMissionLevel", "rewardMissionLevel" })
         {
-            extras[level] = new[] { typeof(TextUpdater) };
+            Path(camera, "endLevelMenu/" + level, typeof(TextUpdater)).GetComponent<TextUpdater>().crossFace = true;   // a new level's text fades in and stays
         }
         foreach (string field in new[] { "highScoreCaptin", "highScoreBest", "highScoreInHighScoreMenu" })
         {

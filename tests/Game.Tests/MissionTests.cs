@@ -69,7 +69,7 @@ public class MissionTests : IDisposable
         EndRun();
         Assert.Equal(MenuManager.menus.highScoreMenu, Scene.menu.activeMenu);
         int coins = Stats.coins;
-        Host.Key("Escape");
+        Assert.Null(Host.Tap("Camera/highScoreMenu"));   // the high-score screen is tapped to go on
         Host.Wait(8);
         Assert.Equal(coins + (first.getReward() + Stats.missionlsLevelRewards[0]) * Stats.gainCoinMultiplier, Stats.coins);
         Assert.Equal(3, Stats.finishedMissions);
@@ -81,6 +81,16 @@ public class MissionTests : IDisposable
         }
         Assert.NotSame(first, Missions.mission[0]);
         Assert.False(Stats.firstRun);
+        for (int i = 0; i < 4; i++, Host.Wait(1.5f))
+        {
+            foreach (string level in new[] { "prewMissionLevel: LVL 2", "aktualMissionLevel: MISSION LEVEL 2", "nextMissionLevel: LVL 3", "rewardMissionLevel: 100" })
+            {
+                Assert.Contains("Camera/endLevelMenu/" + level, Host.Texts());   // the new level's labels stay
+            }
+        }
+        Assert.Null(Host.Tap("Camera/endLevelMenu/missionAnimBG"));   // the level's panel gives way to the board and the wall bar
+        Assert.True(Stats.leaderbordsBG.GetComponent<FacebookLeaderboards>().isShowed);
+        Assert.True(Stats.Filler.started);
         Assert.Empty(EngineHost.Exceptions);
     }
 

@@ -201,6 +201,10 @@ public class RunTests : IDisposable
         gridObjectGenerator.genOneCoin(line, Grid.player.mainPos);
         gridObjectGenerator.whitePixelsGenerated = gridObjectGenerator.EasyWhitePixelsGenerated;   // no more helped ones
         gridObjectGenerator.genWhitepixel(line.Next.Next, Grid.player.mainPos, 0, 0);
+        string[] field = Host.Field().Split('\n');   // the pixel's line, then the lines below it
+        Assert.Equal("...@@@...", field[0].Substring(Grid.player.mainPos - 4, 9));
+        Assert.Equal("....$....", field[3].Substring(Grid.player.mainPos - 4, 9));
+        Assert.Equal("....o....", field[5].Substring(Grid.player.mainPos - 4, 9));
         Host.Wait(0.5f);
         Assert.Equal(1, Stats.coinsInRun);
         Assert.Equal(coins + 1, Stats.coins);
@@ -209,6 +213,7 @@ public class RunTests : IDisposable
         Assert.Equal(size + 1, Grid.player.size);
 
         Shape(ClearedLineBelow(3), 0, Grid.player.mainPos);
+        Assert.Equal('#', Host.Field().Split('\n')[3][Grid.player.mainPos]);
         Host.Wait(0.5f);
         Assert.Equal(size, Grid.player.size);
         Assert.Equal(1, Stats.painObjectByCrash);

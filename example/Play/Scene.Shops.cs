@@ -43,8 +43,8 @@ public static partial class Scene
             hats.costs[i] = 250 * i;
             hats.position[i] = i;
         }
-        hats.positiveEffects = new int[] { 2, 0, 3, 1, 1, 1, 1, 1, 1, 3, 2, 3, 1, 1, 2, 0, 2 };
-        hats.negativeEffects = new int[] { 0, 2, 0, 1, 1, 1, 1, 1, 1, 1, 3, 0, 2, 0, 0, 0, 1 };
-        hats.neutralEffects = new int[] { 1, 1, 0, 0, 0, 0, 0, 0, 0, 1, 1, 0, 0, 1, 1, 1, 0 };
+        hats.positiveEffects = new int[] { 2, 0, 1, 1, 1, 1, 2, 1, 1, 3, 2, 3, 1, 2, 2, 1, 2 };
+        hats.negativeEffects = new int[] { 0, 2, 1, 1, 1, 1, 1, 1, 1, 2, 4, 0, 3, 0, 0, 0, 1 };
+        hats.neutralEffects = new int[] { 1, 1, 1, 0, 0, 0, 0, 0, 0, 1, 1, 0, 0, 1, 1, 2, 0 };
     }
 }

@@ -209,6 +209,38 @@ public class ShopTests : IDisposable
     }
 
     [Fact]
+    public void TheCoinAndWhitePixelMissionsHintsSendToHatsWhoseTextsNameWhatTheirRunsBring()
+    {
+        Player(0, 40);
+        int[] missionTypes = { 10, 7 }, hatIds = { 7, 6 };   // coins in all runs (CHARLIE on), white pixels in a run
+        string[] hints = { "EQUIP PIXEOLOGIST FOR MORE COINS.", "EQUIP PIXEL GNOME TO FIND MORE WHITE PIXELS." };
+        string[] texts = { "MORE COINS AND POWER-UPS", "BIGGER WHITE PIXELS" };
+        for (int i = 0; i < 2; i++)
+        {
+            HatCollection hats = Scene.stats.hats;
+            hats.bought[2] = hats.bought[6] = hats.bought[7] = true;
+            hats.equiped = 2;
+            gridObjectGenerator.allowedBonuses[4] = BonusItem.maxBonusIndividualLevel[4];   // the megagem at its top: the hint is a hat
+            Scene.stats.missionManager.createMission(missionTypes[i], 0);
+            Scene.stats.mission1Click();   // the first mission's panel tapped
+            Host.Wait(1);
+            Assert.Equal(hints[i], Question());
+            Tap("Camera/dialog/okButton");
+            Assert.Equal(hatIds[i], hats.equiped);
+            Open("hatsShop");
+            Tap("Camera/hatsShopMenu/holder/Hat(Clone)#" + hatIds[i]);
+            Assert.Contains("Camera/hatsShopMenu/holder/Hat(Clone)#" + hatIds[i] + "/infoHolder/des: " + texts[i], Host.Texts());
+            Tap("Camera/hatsShopMenu/zTopMenuHolder/Left/buttonBack", "Camera/shopMainMenu/zTopMenuHolder/Left/buttonBack", "Camera/mainMenu/play");
+            Assert.Equal(MenuManager.menus.none, Scene.menu.activeMenu);
+            if (i == 0)   // more coin places than a run without a coin effect: of 1 place in bonusRangeMax (8), those not white pixels (2 in whitePixelMaxRange, 4)
+                Assert.True((1f - 2f / gridObjectGenerator.whitePixelMaxRange) / gridObjectGenerator.bonusRangeMax > (1f - 2f / 4) / 8);
+            else   // white pixels of 2 by 2
+                Assert.Equal(2, gridObjectGenerator.whitepixelSize);
+            Relaunch(game);
+        }
+    }
+
+    [Fact]
     public void AnUpgradeLevelIsBoughtUpToItsMaximumAndItsPowerUpComesInTheNextRun()
     {
         Player(300, 1);

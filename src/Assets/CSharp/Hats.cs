@@ -5,10 +5,10 @@ public class Hats
 	{
 		defaultPixel,     // MR NEWBIE PIXEL
 		penShooter,       // ANGRY PIXEL
-		dotPixel,         // CHARLIE
+		smoothPixel,      // CHARLIE
 		biggerPixel,      // JACK
-		bossPixel,        // LIKE A SIR
-		mutatingPixel,    // PARTY POOPER
+		mutatingPixel,    // LIKE A SIR
+		dotPixel,         // PARTY POOPER
 		normalPixel,      // PIXEL GNOME
 		duoPixel,         // PIXEOLOGIST
 		smallerPixel,     // SPIKE
@@ -18,7 +18,7 @@ public class Hats
 		hipsterPixel,     // HIPSTER
 		goldenPixel,      // GOLDEN PIXEL
 		madHatter,        // MAD PIXEL
-		smoothPixel,      // MRS PIXEL
+		bossPixel,        // MRS PIXEL
 		translucentPixel  // THE ICON
 	}
 }

@@ -213,7 +213,7 @@ public class ShopTests : IDisposable
     {
         Player(0, 40);
         int[] missionTypes = { 10, 7 }, hatIds = { 7, 6 };   // coins in all runs (CHARLIE on), white pixels in a run
-        string[] hints = { "EQUIP PIXEOLOGIST FOR MORE COINS.", "EQUIP PIXEL GNOME TO FIND MORE WHITE PIXELS." };
+        string[] hints = { "EQUIP PIXEOLOGIST FOR MORE COINS.", "EQUIP PIXEL GNOME: HIS WHITE PIXELS ARE BIGGER, EASIER TO TAKE." };
         string[] texts = { "MORE COINS AND POWER-UPS", "BIGGER WHITE PIXELS" };
         for (int i = 0; i < 2; i++)
         {

@@ -121,15 +121,11 @@ public class BetweenRunsTests : IDisposable
         Host.Wait(2);
         Assert.Null(Host.Tap("Camera/endLevelMenu/Down/Left/MainMenu"));
         Host.Wait(2);
-        Host.Tap("Camera/mainMenu/shop");
-        Host.Wait(2);
-        Host.Tap("Camera/shopMainMenu/holder/shapeShop");
-        Host.Wait(2);
+        ShopTests.Open("shapeShop");
         Host.Tap("Camera/dialog/okButton");   // the shop's help
         Host.Wait(2);
         Host.Scroll(150);
-        string key = Host.Texts().Find(t => t.EndsWith("/name: KEY"));
-        key = key.Substring(0, key.Length - "/name: KEY".Length);
+        string key = ShopTests.Item("Camera/shapeShopMenu/holder/", "name", "KEY");
         Assert.Contains(key + "/discountBG/left: 6H LEFT", Host.Texts());   // the promo box's discount, in the shop
         Assert.Contains(key + "/buy/CoinText: 30", Host.Texts());
         Assert.Null(Host.Tap(key));

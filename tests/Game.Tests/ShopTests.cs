@@ -41,13 +41,13 @@ public class ShopTests : IDisposable
         }
     }
 
-    static void Open(string shop)
+    internal static void Open(string shop)
     {
         Tap("Camera/mainMenu/shop", "Camera/shopMainMenu/holder/" + shop);
     }
 
     // The path of the item under holder that shows this text at "item/child".
-    static string Item(string holder, string child, string text)
+    internal static string Item(string holder, string child, string text)
     {
         foreach (string line in Host.Texts())
         {

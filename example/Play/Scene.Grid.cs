@@ -75,6 +75,7 @@ public static partial class Scene
         grid.speedMult = 5;
         grid.afterPauseTime = 1.5f;
         grid.timeToMoveForExcelent = 0.5f;
+        prefabs["GridManager.coinPrefab"].GetComponent<spriteMoveControl>().speed = 1500;   // a taken coin's flight to the coin counter
         grid.descBG.allowDeactive = false;   // the tutorial's text panel stays after it slid in
         grid.tutorialDecs.GetComponent<TextUpdater>().crossFace = true;   // its text fades to the next one
         // what the scene holds inactive until the game shows it

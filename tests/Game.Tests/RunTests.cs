@@ -221,6 +221,19 @@ public class RunTests : IDisposable
     }
 
     [Fact]
+    public void ACoinTakenBesideThePixelsMainColumnFliesToTheCounterAndGoesBackToThePool()
+    {
+        game.StartFirstRun();
+        LinkedListNode<GridManager.Line> line = ClearedLineBelow(3);
+        gridObjectGenerator.genOneCoin(line, Grid.player.mainPos + 1);
+        spriteMoveControl coin = line.Value.objects[Grid.player.mainPos + 1].sprite.GetComponent<spriteMoveControl>();
+        Assert.DoesNotContain(coin, GridData.coinPool);
+        Host.Wait(2);
+        Assert.Equal(1, Stats.coinsInRun);
+        Assert.Contains(coin, GridData.coinPool);
+    }
+
+    [Fact]
     public void ANewBestShowsTheHighScoreScreenAndARunBelowItTheEndScreen()
     {
         game.StartFirstRun();

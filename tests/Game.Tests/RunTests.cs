@@ -234,6 +234,16 @@ public class RunTests : IDisposable
     }
 
     [Fact]
+    public void ABombTakenWithNoShapeOnTheScreenFlashesWithoutAnError()
+    {
+        game.StartFirstRun();
+        ClearedLineBelow(3).Value.objects[Grid.player.mainPos].Set(GridData.GridDataType.bomb, -501, true);
+        Host.Wait(1);
+        Assert.True(Stats.getBonuses[0]);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
     public void ANewBestShowsTheHighScoreScreenAndARunBelowItTheEndScreen()
     {
         game.StartFirstRun();

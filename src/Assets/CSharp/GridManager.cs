@@ -3329,7 +3329,7 @@ public class GridManager : MonoBehaviour {
             else
             {
                 found = false;
-                stats.colorObject(1, colored, gridObjectGenerator.names[modID], gridObjectGenerator.indexes[modID], true, false);
+                if (modID >= 0) stats.colorObject(1, colored, gridObjectGenerator.names[modID], gridObjectGenerator.indexes[modID], true, false);
             }
         }
         yield return new WaitForSeconds(0.05f);

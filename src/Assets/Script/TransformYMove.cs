@@ -102,7 +102,9 @@ public class TransformYMove : MonoBehaviour
 		}
 		if (startCB != null)
 		{
-			startCB();
+			Action startAction = startCB;
+			startCB = null;
+			startAction();
 		}
 		if (ori > 0)
 		{

@@ -117,12 +117,12 @@ public class moveControl : MonoBehaviour
                 {
                     mem.offset.x = TargetX;
                     directionX = 0;
-                    if (cb != null)
+                    if (cb != null && Mathf.Abs(directionY) <= 0.1f)
                     {
                         cb(perSecond, true);
                         cb = null;
                     }
-                    perSecond = 0;
+                    if (Mathf.Abs(directionY) <= 0.1f) perSecond = 0;
                 }
             }
             if (directionX < -0.1f)
@@ -132,12 +132,12 @@ public class moveControl : MonoBehaviour
                 {
                     mem.offset.x = TargetX;
                     directionX = 0;
-                    if (cb != null)
+                    if (cb != null && Mathf.Abs(directionY) <= 0.1f)
                     {
                         cb(perSecond, true);
                         cb = null;
                     }
-                    perSecond = 0;
+                    if (Mathf.Abs(directionY) <= 0.1f) perSecond = 0;
                 }
             }
             if (directionY > 0.1f)
@@ -147,12 +147,12 @@ public class moveControl : MonoBehaviour
                 {
                     mem.offset.y = TargetY;
                     directionY = 0;
-                    if (cb != null)
+                    if (cb != null && Mathf.Abs(directionX) <= 0.1f)
                     {
                         cb(perSecond, true);
                         cb = null;
                     }
-                    perSecond = 0;
+                    if (Mathf.Abs(directionX) <= 0.1f) perSecond = 0;
                 }
             }
             if (directionY < -0.1f)
@@ -162,12 +162,12 @@ public class moveControl : MonoBehaviour
                 {
                     mem.offset.y = TargetY;
                     directionY = 0;
-                    if (cb != null)
+                    if (cb != null && Mathf.Abs(directionX) <= 0.1f)
                     {
                         cb(perSecond, true);
                         cb = null;
                     }
-                    perSecond = 0;
+                    if (Mathf.Abs(directionX) <= 0.1f) perSecond = 0;
                 }
             }
         }

@@ -71,7 +71,7 @@ public class MenuScroller : MonoBehaviour
 		this.allowSwipe = (this.transform.localPosition.y >= this.minTranslateY && this.transform.localPosition.y <= this.maxTranslateY);
 		if (Input.GetMouseButton(0) && !this.dialog.activeSelf) {
 			if (this.lastTouch) {
-				this.speed = this.speedMult * (Input.mousePosition.y - this.lastTouchY) / Time.deltaTime / this.cam.currentResolutionOverride.scale;
+				this.speed = this.speedMult * (Input.mousePosition.y - this.lastTouchY) / Time.deltaTime / ((!(this.cam.currentResolutionOverride != null)) ? 1f : this.cam.currentResolutionOverride.scale);
 				this.lastTouchY = Input.mousePosition.y;
 			} else {
 				this.allowClick = true;

@@ -69,7 +69,7 @@ public class DialogContainer : MonoBehaviour
 		ColorManager.initColors();
 		for (int i = 0; i < 70; i++)
 		{
-			if (transform.parent.GetComponent<tk2dCamera>().currentResolutionOverride.scale < 1)
+			if (transform.parent.GetComponent<tk2dCamera>().currentResolutionOverride != null && transform.parent.GetComponent<tk2dCamera>().currentResolutionOverride.scale < 1)
 			{
 				Transform L = pixelwallImg.transform.FindChild("left");
 				Vector3 V = new Vector3(2,1,1); 

@@ -782,7 +782,7 @@ public class CollectibleItem : MonoBehaviour
     }
     public void init()
     {
-        if (stats.menuManager.gameManager.cam.currentResolutionOverride.scale < 1)
+        if (stats.menuManager.gameManager.cam.currentResolutionOverride != null && stats.menuManager.gameManager.cam.currentResolutionOverride.scale < 1)
         {
             complete.scale = Vector3.one;
             complete.Commit();

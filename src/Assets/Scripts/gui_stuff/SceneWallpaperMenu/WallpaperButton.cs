@@ -249,7 +249,7 @@ public class WallpaperButton : MonoBehaviour
 			this.questionMark.SetActive(true);
 			this.img.SetActive(false);
 			base.GetComponent<tk2dButton>().enabled = false;
-			if (this.holder.cam.currentResolutionOverride.scale < 1f)
+			if (this.holder.cam.currentResolutionOverride != null && this.holder.cam.currentResolutionOverride.scale < 1f)
 			{
 				this.condition.gameObject.SetActive(false);
 			}
@@ -333,7 +333,7 @@ public class WallpaperButton : MonoBehaviour
 			this.questionMark.SetActive(true);
 			this.img.SetActive(false);
 			base.GetComponent<tk2dButton>().enabled = false;
-			if (this.holder.cam.currentResolutionOverride.scale < 1f)
+			if (this.holder.cam.currentResolutionOverride != null && this.holder.cam.currentResolutionOverride.scale < 1f)
 			{
 				this.condition.gameObject.SetActive(false);
 			}

@@ -1211,7 +1211,7 @@ namespace AssemblyCSharp
 							this.newMission(i, false);
 						}
 					}
-					if (this.mission[i].isComplete())
+					if (this.mission[i] != null && this.mission[i].isComplete())
 					{
 						this.missionHolder[i].ico.spriteId = Mission.completedSpriteId;
 						this.missionHolder[i].ico.color = ColorManager.greenOkColor;
@@ -1398,7 +1398,10 @@ namespace AssemblyCSharp
 					if (!this.stats.firstRun)
 					{
 						this.newMission(i, false);
-						this.missionHolder[i].ico.spriteId = this.mission[i].getSpriteId();
+						if (this.mission[i] != null)
+						{
+							this.missionHolder[i].ico.spriteId = this.mission[i].getSpriteId();
+						}
 						this.missionHolder[i].ico.color = ColorManager.coloredColor[1, UnityEngine.Random.Range(0, 2)];
 						this.missionHolder[i].updating = false;
 						this.missionHolder[i].getReward = -1;

@@ -37,7 +37,7 @@ public class ShootMissions : Mission {
 			return -1;
 		if (!canUse(stats.finishedMissions, stats.allColoretPixels) || !allowed ) return -1;
 		if ( (gridObjectGenerator.allowedBonuses[3] == 0 && BonusItem.missionLock[3, 0] > stats.finishedMissions) ||
-		    gridObjectGenerator.allowedBonuses[3] >= BonusItem.maxBonusIndividualLevel[5] )
+		    gridObjectGenerator.allowedBonuses[3] >= BonusItem.maxBonusIndividualLevel[3] )
 			return -1;
 
 		int score = 110;

@@ -145,7 +145,8 @@ namespace AssemblyCSharp
                 {
                     var num2 = sizeTarget2[target];
                     var num3 = UnityEngine.Random.Range(0, gridObjectGenerator.sortedObjects[num2].Count);
-                    while (((gridObjectGenerator.sortedObjects[num2][num3].missionToUnlock >= 0 && gridObjectGenerator.sortedObjects[num2][num3].missionToUnlock > stats.finishedMissions) || (gridObjectGenerator.sortedObjects[num2][num3].missionToUnlock < 0 && PixelWallMenu.limitToPassLevel[-gridObjectGenerator.sortedObjects[num2][num3].missionToUnlock - 1] > stats.allColoretPixels)) && gridObjectGenerator.sortedObjects[num2][num3].type == shape1Id)
+                    var round = 0;
+                    while ((((gridObjectGenerator.sortedObjects[num2][num3].missionToUnlock >= 0 && gridObjectGenerator.sortedObjects[num2][num3].missionToUnlock > stats.finishedMissions) || (gridObjectGenerator.sortedObjects[num2][num3].missionToUnlock < 0 && PixelWallMenu.limitToPassLevel[-gridObjectGenerator.sortedObjects[num2][num3].missionToUnlock - 1] > stats.allColoretPixels)) || gridObjectGenerator.sortedObjects[num2][num3].type == shape1Id) && round++ < gridObjectGenerator.sortedObjects[num2].Count)
                     {
                         num3--;
                         if (num3 < 0)

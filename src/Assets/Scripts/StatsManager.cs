@@ -676,7 +676,7 @@ public partial class StatsManager : MonoBehaviour
 		FacebookManager.reauthorizationSucceededEvent -= this.highScoreSharedOnFacebook;
 		FacebookManager.reauthorizationFailedEvent -= new Action<P31Error>(this.loginFailedWehnPosting);
 		FacebookManager.loginFailedEvent += new Action<P31Error>(this.loginFailedWehnPosting);
-		FacebookManager.sessionOpenedEvent += new Action(this.openSeesionWhenShared);
+		FacebookManager.reauthorizationSucceededEvent += new Action(this.highScoreSharedOnFacebook);
 		FacebookManager.reauthorizationFailedEvent += new Action<P31Error>(this.loginFailedWehnPosting);
 	}
 

@@ -83,7 +83,7 @@ public class WallPaperGenerator : MonoBehaviour {
                 {
                     textureSuffix = "768x1024";
 
-                    percX = cam.TargetResolution.x / (768f * 2);
+                    percX = cam.TargetResolution.x / (768f);
                     percY = cam.TargetResolution.y / (1024f);
                 }
             }

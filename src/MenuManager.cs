@@ -538,7 +538,7 @@ public class MenuManager : MonoBehaviour
 
 
             DateTime when = gameManager.stats.leaderbordsBG.GetComponent<FacebookLeaderboards>().when.AddSeconds(gameManager.stats.leaderbordsBG.GetComponent<FacebookLeaderboards>().resetAfter);
-            if (when == DateTime.MinValue)
+            if (gameManager.stats.leaderbordsBG.GetComponent<FacebookLeaderboards>().when == DateTime.MinValue)
             {
                 when = DateTime.UtcNow;
                 when -= new TimeSpan((int)when.DayOfWeek, when.Hour, when.Minute, when.Second);

@@ -487,7 +487,7 @@ public partial class StatsManager : MonoBehaviour
             fbl.when = resetTime.AddSeconds(-fbl.resetAfter);
         }
         DateTime weekStart = fbl.when.AddSeconds(fbl.resetAfter);
-        if (weekStart == DateTime.MinValue)
+        if (fbl.when == DateTime.MinValue)
         {
             weekStart = DateTime.UtcNow;
             weekStart -= new TimeSpan((int)weekStart.DayOfWeek, weekStart.Hour, weekStart.Minute, weekStart.Second);

@@ -39,7 +39,7 @@ public partial class StatsManager : MonoBehaviour
 	public void saveNosend(System.Globalization.CultureInfo cult)
 	{
 		DateTime dateTime = this.leaderbordsBG.GetComponent<FacebookLeaderboards>().when.AddSeconds(this.leaderbordsBG.GetComponent<FacebookLeaderboards>().resetAfter);
-		if (dateTime == DateTime.MinValue)
+		if (this.leaderbordsBG.GetComponent<FacebookLeaderboards>().when == DateTime.MinValue)
 		{
 			dateTime = DateTime.UtcNow;
 			dateTime -= new TimeSpan((int)dateTime.DayOfWeek, dateTime.Hour, dateTime.Minute, dateTime.Second);

@@ -5,7 +5,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-// Job 14, between runs: what a run unlocked shown after it, the end screen's reminders of the shops and its promo box,
+// Between runs: what a run unlocked shown after it, the end screen's reminders of the shops and its promo box,
 // a shop's help on the first visit, the welcome back after a week away with the notification that
 // calls the player back, and the save of everything that the next start reads back.
 public class BetweenRunsTests : IDisposable

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 12, the coin shop and the megatoken shop, sold through Google in-app billing: the store's
+// The coin shop and the megatoken shop, sold through Google in-app billing: the store's
 // stand-in answers unpaid, so a tap ends in the failure dialog; when a test makes it sell, what is
 // bought is granted, consumed where it can be bought again, and saved.
 public class BillingTests : IDisposable

@@ -4,7 +4,7 @@ using AssemblyCSharp;
 using UnityEngine;
 using Xunit;
 
-// Job 6, missions: the first run's mission is done in the run and pays on the end screen, where the
+// Missions: the first run's mission is done in the run and pays on the end screen, where the
 // other two missions come in; skips for coins (or the coin shop without them) and the skip of all the
 // tutorial missions; a megapixel in a mission's range; the missions kept over a restart; a mission
 // level's reward not paid again by a later launch's end screen.

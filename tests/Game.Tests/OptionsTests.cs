@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 14 and 15 and the language switch of 24: the options (settings, tutorial reset, language),
+// The options (settings, tutorial reset, language),
 // reached from the main menu of a second launch, and the stats screen, reached through the pixel book.
 public class OptionsTests : IDisposable
 {

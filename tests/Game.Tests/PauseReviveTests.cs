@@ -3,7 +3,7 @@ using AssemblyCSharp;
 using UnityEngine;
 using Xunit;
 
-// Job 4 and 5: a run paused (its button, the back key, the app leaving) and continued or quit; a
+// A run paused (its button, the back key, the app leaving) and continued or quit; a
 // revive with megatokens, and the megatoken shop when they are too few; the back key on the main
 // menu and its exit dialog.
 public class PauseReviveTests : IDisposable

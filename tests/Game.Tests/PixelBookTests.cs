@@ -4,7 +4,7 @@ using AssemblyCSharp;
 using UnityEngine;
 using Xunit;
 
-// Job 16 to 18, the pixel book: the painted pixels climb the pixel walls (a wall passed in a run is
+// The pixel book: the painted pixels climb the pixel walls (a wall passed in a run is
 // shown after it and unlocks its wallpaper, its shape, and at wall 10 a world and a hat), the walls'
 // list, the collectibles' rewards, the wallpapers written and saved to the gallery, and the global
 // wall, which needs Facebook and the game's server.

@@ -4,7 +4,7 @@ using AssemblyCSharp;
 using UnityEngine;
 using Xunit;
 
-// Job 3, a run: the pixel falls, is steered, paints, picks up, grows and shrinks, and its end shows the
+// A run: the pixel falls, is steered, paints, picks up, grows and shrinks, and its end shows the
 // run's distance, painted pixels and coins; then the rules the run rests on, each in a situation set up
 // on the grid through the game's own generators.
 public class RunTests : IDisposable

@@ -4,7 +4,7 @@ using AssemblyCSharp;
 using UnityEngine;
 using Xunit;
 
-// Jobs 7 to 11 and 13, the shops: start size, shapes, worlds, hats, upgrades and the shape creator. A
+// The shops: start size, shapes, worlds, hats, upgrades and the shape creator. A
 // purchase takes its price (with 25 coins a missing mission where missions lock it), is saved and is
 // still there at the next launch; what is locked or too dear says why; what is bought and equipped is
 // what the next run uses.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 19 and 20, with no sign-in service: the friends' leaderboard is the player's own offline board,
+// With no sign-in service: the friends' leaderboard is the player's own offline board,
 // Facebook and Google Play sign-ins are refused and the game says so, and scores that can't reach the
 // score server are kept for later.
 public class SocialTests : IDisposable

@@ -3,7 +3,7 @@ using AssemblyCSharp;
 using UnityEngine;
 using Xunit;
 
-// Job 1, the start: a first launch shows the consent screen over the first-run tutorial; a launch
+// The start: a first launch shows the consent screen over the first-run tutorial; a launch
 // after a finished run shows the main menu with the coins that were saved.
 public class StartTests : IDisposable
 {

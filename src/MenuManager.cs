@@ -178,7 +178,7 @@ public class MenuManager : MonoBehaviour
 
         if (syncFriends)
         {
-            ((FacebookLeaderboards)gameManager.stats.leaderbordsBG.GetComponent<FacebookLeaderboards>()).synchronizeFriends();
+            gameManager.stats.leaderbordsBG.GetComponent<FacebookLeaderboards>().synchronizeFriends();
         }
     }
 
@@ -187,7 +187,7 @@ public class MenuManager : MonoBehaviour
         token = "a";
         if (syncFriends)
         {
-            ((FacebookLeaderboards)gameManager.stats.leaderbordsBG.GetComponent<FacebookLeaderboards>()).synchronizeFriends();
+            gameManager.stats.leaderbordsBG.GetComponent<FacebookLeaderboards>().synchronizeFriends();
         }
 
     }
@@ -482,7 +482,7 @@ public class MenuManager : MonoBehaviour
                     }
                 }
 
-                notifyd = new Prime31.AndroidNotificationConfiguration((long)((TimeSpan)(when - DateTime.UtcNow)).TotalSeconds, Language.Get("GAME_TITLE"), Language.Get("NEW_WEEK_START"), Language.Get("NEW_WEEK_START"));
+                notifyd = new Prime31.AndroidNotificationConfiguration((long)(when - DateTime.UtcNow).TotalSeconds, Language.Get("GAME_TITLE"), Language.Get("NEW_WEEK_START"), Language.Get("NEW_WEEK_START"));
                 notifyd.smallIcon = "small_icon";
                 notifyd.largeIcon = "large_icon";
                 notifyd.extraData = "";

@@ -117,8 +117,8 @@ public class OptionsMenu : MonoBehaviour {
 
 			updateFacebookButton ();
 			updatePlayGameServicesButton();
-		((OptionsMenu)menuManager.optionsMenu.GetComponent<OptionsMenu> ()).tutorialButtonText.text = "RESET_TUTORIAL";
-		((OptionsMenu)menuManager.optionsMenu.GetComponent<OptionsMenu> ()).tutorialButtonText.Commit ();
+		menuManager.optionsMenu.GetComponent<OptionsMenu> ().tutorialButtonText.text = "RESET_TUTORIAL";
+		menuManager.optionsMenu.GetComponent<OptionsMenu> ().tutorialButtonText.Commit ();
 		resetProgresButton.SetActive (false);
 		disableSensitivitySwitch (stats.controlSet);
 		scroller.resetPos ();

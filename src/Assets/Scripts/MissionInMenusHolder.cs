@@ -39,7 +39,7 @@ public class MissionInMenusHolder : MonoBehaviour
 	public void hideInEndmenu()
 	{
 		this.textTransform.GetComponent<tk2dButton>().enabled = true;
-		for (int i = 0; i < (int)this.arrow.Length; i++) {
+		for (int i = 0; i < this.arrow.Length; i++) {
 			this.arrow[i].FlipX();
 		}
 		this.arrowsLeft = !this.arrowsLeft;
@@ -59,11 +59,11 @@ public class MissionInMenusHolder : MonoBehaviour
 
 	public void showInEndmenu()
 	{
-		for (int i = 0; i < (int)this.arrow.Length; i++) {
+		for (int i = 0; i < this.arrow.Length; i++) {
 			this.arrow[i].gameObject.SetActive(true);
 		}
 		if (!this.arrowsLeft) {
-			for (int j = 0; j < (int)this.arrow.Length; j++) {
+			for (int j = 0; j < this.arrow.Length; j++) {
 				this.arrow[j].FlipX();
 			}
 			this.arrowsLeft = !this.arrowsLeft;
@@ -73,7 +73,7 @@ public class MissionInMenusHolder : MonoBehaviour
 		this.closeButton.gameObject.SetActive(false);
 		this.textTransform.GetComponent<tk2dButton>().enabled = false;
 		float localPosition = 66f;
-		for (int k = 0; k < (int)this.missions.Length; k++) {
+		for (int k = 0; k < this.missions.Length; k++) {
 			this.missions[k].parent = this.transform;
 			if (this.missions[k].gameObject.activeSelf) {
 				this.missions[k].localPosition = new Vector3(-120f, 64f - localPosition * (float)k, -0.2f * (float)(k + 1) - 1f);
@@ -129,7 +129,7 @@ public class MissionInMenusHolder : MonoBehaviour
 			flag = false;
 		}
 		if (flag != this.arrowsLeft) {
-			for (int i = 0; i < (int)this.arrow.Length; i++) {
+			for (int i = 0; i < this.arrow.Length; i++) {
 				this.arrow[i].FlipX();
 			}
 			this.arrowsLeft = !this.arrowsLeft;
@@ -144,12 +144,12 @@ public class MissionInMenusHolder : MonoBehaviour
 	{
 		if (!base.gameObject.activeSelf || this.mover.offXpos < -325f) {
 			if (this.arrowsLeft) {
-				for (int i = 0; i < (int)this.arrow.Length; i++) {
+				for (int i = 0; i < this.arrow.Length; i++) {
 					this.arrow[i].FlipX();
 				}
 				this.arrowsLeft = !this.arrowsLeft;
 			}
-			for (int j = 0; j < (int)this.arrow.Length; j++) {
+			for (int j = 0; j < this.arrow.Length; j++) {
 				this.arrow[j].gameObject.SetActive(true);
 			}
 			this.deactivate();
@@ -179,7 +179,7 @@ public class MissionInMenusHolder : MonoBehaviour
 		base.gameObject.SetActive(true);
 		this.stats.missionManager.actualizeMissionTexts(-1, true);
 		float localPosition = 66f;
-		for (int i = 0; i < (int)this.missions.Length; i++) {
+		for (int i = 0; i < this.missions.Length; i++) {
 			this.missions[i].parent = this.transform;
 			this.missions[i].localPosition = new Vector3(-100f, 64f - localPosition * (float)i, -0.2f * (float)(i + 1) - 1f);
 			this.missions[i].GetComponent<TransformXMove>().reset();
@@ -193,7 +193,7 @@ public class MissionInMenusHolder : MonoBehaviour
 		this.mover.callBack = null;
 		this.mover.reset();
 		this.mover.start();
-		for (int j = 0; j < (int)this.arrow.Length; j++) {
+		for (int j = 0; j < this.arrow.Length; j++) {
 			this.arrow[j].gameObject.SetActive(false);
 		}
 		this.textTransform.localPosition = new Vector3(320f, 0f, -0.1f);
@@ -205,7 +205,7 @@ public class MissionInMenusHolder : MonoBehaviour
 	{
 		this.stats.missionManager.actualizeMissionTexts(-1, true);
 		float localPosition = 66f;
-		for (int i = 0; i < (int)this.missions.Length; i++) {
+		for (int i = 0; i < this.missions.Length; i++) {
 			this.missions[i].parent = this.transform;
 			this.missions[i].localPosition = new Vector3(-120f, 64f - localPosition * (float)i, -0.2f * (float)(i + 1) - 1f);
 			this.missions[i].GetComponent<TransformXMove>().reset();
@@ -218,7 +218,7 @@ public class MissionInMenusHolder : MonoBehaviour
 	public void putBackMissions()
 	{
 		float single = 80f;
-		for (int i = 0; i < (int)this.missions.Length; i++) {
+		for (int i = 0; i < this.missions.Length; i++) {
 			this.missions[i].parent = this.endMenu;
 			this.missions[i].localPosition = new Vector3(-60f, -70f - single * (float)i, 0f);
 			this.missionSkipButtons[i].Translate(0f, 0f, 1f);
@@ -257,7 +257,7 @@ public class MissionInMenusHolder : MonoBehaviour
 		if (this.stats.menuManager.activeMenu == MenuManager.menus.shapeCreator || this.stats.menuManager.activeMenu == MenuManager.menus.tutorialMenu1 || this.stats.menuManager.activeMenu == MenuManager.menus.tutorialMenu2 || this.stats.menuManager.activeMenu == MenuManager.menus.tutorialMenu3 || this.stats.menuManager.activeMenu == MenuManager.menus.endGameMenu || this.stats.menuManager.activeMenu == MenuManager.menus.mainMenu || this.stats.menuManager.activeMenu == MenuManager.menus.pause || this.stats.menuManager.activeMenu == MenuManager.menus.highScoreMenu) {
 			return;
 		}
-		for (int i = 0; i < (int)this.missions.Length; i++) {
+		for (int i = 0; i < this.missions.Length; i++) {
 			if (this.stats.missionManager.mission[i] != null) {
 				if (this.stats.missionManager.missionHolder[i].updating) {
 					if (this.stats.missionManager.missionHolder[i].skiped) {

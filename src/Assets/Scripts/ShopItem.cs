@@ -525,7 +525,7 @@ public class ShopItem : MonoBehaviour
 			}
 			linkedListNode = linkedListNode.Next;
 		}
-		this.lineHolder.localPosition = new Vector3(-(float)(this.list.First.Value.w / 2) * this.stepSize, 50f + (float)((num / 2) * this.stepSize), 0f);
+		this.lineHolder.localPosition = new Vector3(-(float)(this.list.First.Value.w / 2) * this.stepSize, 50f + (num / 2) * this.stepSize, 0f);
 		Transform transform = base.transform.FindChild("name");
 		if (index < 100)
 		{

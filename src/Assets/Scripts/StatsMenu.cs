@@ -39,7 +39,7 @@ public class StatsMenu : MonoBehaviour
 		bg.parent = null;
 		bg.gameObject.SetActive (false);
 		pool.Push (bg);
-		tk2dCamera CameraSettings = ((Camera)transform.parent.GetComponent<Camera> ()).GetComponent<tk2dCamera> ();
+		tk2dCamera CameraSettings = transform.parent.GetComponent<Camera> ().GetComponent<tk2dCamera> ();
 		if (CameraSettings.ScaledResolution.x < 650) {
 			holder.Translate (15, 0, 0);
 		}

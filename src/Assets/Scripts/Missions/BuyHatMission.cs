@@ -29,7 +29,7 @@ namespace AssemblyCSharp
 
 		public static bool canUse(int missions, int pixels)
 		{
-			return BuyHatMission.nextDifficult < (int)BuyHatMission.reward.Length;
+			return BuyHatMission.nextDifficult < BuyHatMission.reward.Length;
 		}
 
 		public override string getDescription()
@@ -63,9 +63,9 @@ namespace AssemblyCSharp
 		public override int getReward()
 		{
 			if (BuyHatMission.nextDifficult == 0) {
-				BuyHatMission.nextDifficult = (int)BuyHatMission.reward.Length;
+				BuyHatMission.nextDifficult = BuyHatMission.reward.Length;
 			}
-			return BuyHatMission.reward[(BuyHatMission.nextDifficult - 1) % (int)BuyHatMission.reward.Length];
+			return BuyHatMission.reward[(BuyHatMission.nextDifficult - 1) % BuyHatMission.reward.Length];
 		}
 
 		public override string getLevelFromLevels()
@@ -90,7 +90,7 @@ namespace AssemblyCSharp
 				num1 = num1 + 10;
 			}
 			bool flag = false;
-			for (int i = 1; i < (int)stats.hats.bought.Length && !flag; i++) {
+			for (int i = 1; i < stats.hats.bought.Length && !flag; i++) {
 				flag = stats.hats.bought[i];
 			}
 			if (!flag) {
@@ -133,8 +133,8 @@ namespace AssemblyCSharp
 		public static void loadData(string mainKeyWord)
 		{
 			BuyHatMission.nextDifficult = DataSaver.GetInt(string.Concat(mainKeyWord, "hatBuy"), 0);
-			if (BuyHatMission.nextDifficult >= (int)BuyHatMission.numTarget.Length) {
-				BuyHatMission.nextDifficult = BuyHatMission.nextDifficult - (int)BuyHatMission.numTarget.Length;
+			if (BuyHatMission.nextDifficult >= BuyHatMission.numTarget.Length) {
+				BuyHatMission.nextDifficult = BuyHatMission.nextDifficult - BuyHatMission.numTarget.Length;
 			}
 		}
 
@@ -154,7 +154,7 @@ namespace AssemblyCSharp
 
 		public static void saveData(string mainKeyWord)
 		{
-			DataSaver.SetInt(string.Concat(mainKeyWord, "hatBuy"), BuyHatMission.nextDifficult + (int)BuyHatMission.numTarget.Length);
+			DataSaver.SetInt(string.Concat(mainKeyWord, "hatBuy"), BuyHatMission.nextDifficult + BuyHatMission.numTarget.Length);
 		}
 
 		public override void skipThis()
@@ -171,7 +171,7 @@ namespace AssemblyCSharp
 
 		public override void start()
 		{
-			this.target = BuyHatMission.numTarget[BuyHatMission.nextDifficult % (int)BuyHatMission.numTarget.Length];
+			this.target = BuyHatMission.numTarget[BuyHatMission.nextDifficult % BuyHatMission.numTarget.Length];
 			this.started = false;
 			BuyHatMission.nextDifficult++;
 			this.spriteId = 141;

@@ -32,7 +32,7 @@ namespace AssemblyCSharp
 
 		public static bool canUse(int missions, int paintedPixels)
 		{
-			int num = BuyShapeMission.numTarget[BuyShapeMission.nextDifficult % (int)BuyShapeMission.reward.Length];
+			int num = BuyShapeMission.numTarget[BuyShapeMission.nextDifficult % BuyShapeMission.reward.Length];
 			for (int i = 0; i < gridObjectGenerator.gridObjects.Count; i++) {
 				if (!gridObjectGenerator.gridObjects[i].bought && gridObjectGenerator.gridObjects[i].category >= (gridObjectGenerator.GridObject.Category)num && !(gridObjectGenerator.gridObjects[i].name == "KITTY") && !(gridObjectGenerator.gridObjects[i].name == "KYRBY") && !(gridObjectGenerator.gridObjects[i].name == "ANDY") && !(gridObjectGenerator.gridObjects[i].name == "SUBMARINE") && (gridObjectGenerator.gridObjects[i].missionToUnlock >= 0 && (gridObjectGenerator.gridObjects[i].missionToUnlock <= missions || BuyShapeMission.nextDifficult > 4) || gridObjectGenerator.gridObjects[i].missionToUnlock <= 0 && PixelWallMenu.limitToPassLevel[-gridObjectGenerator.gridObjects[i].missionToUnlock - 1] <= paintedPixels)) {
 					return true;
@@ -71,9 +71,9 @@ namespace AssemblyCSharp
 		public override int getReward()
 		{
 			if (BuyShapeMission.nextDifficult == 0) {
-				BuyShapeMission.nextDifficult = (int)BuyShapeMission.reward.Length;
+				BuyShapeMission.nextDifficult = BuyShapeMission.reward.Length;
 			}
-			return BuyShapeMission.reward[(BuyShapeMission.nextDifficult - 1) % (int)BuyShapeMission.reward.Length];
+			return BuyShapeMission.reward[(BuyShapeMission.nextDifficult - 1) % BuyShapeMission.reward.Length];
 		}
 
 		public override string getLevelFromLevels()
@@ -95,7 +95,7 @@ namespace AssemblyCSharp
 				num = num + 10;
 			}
 			List<int> nums = new List<int>();
-			int num1 = BuyShapeMission.numTarget[BuyShapeMission.nextDifficult % (int)BuyShapeMission.reward.Length];
+			int num1 = BuyShapeMission.numTarget[BuyShapeMission.nextDifficult % BuyShapeMission.reward.Length];
 			bool flag = false;
 			int count = gridObjectGenerator.sortedObjects[num1].Count;
 			if (num1 == 2) {
@@ -159,8 +159,8 @@ namespace AssemblyCSharp
 		{
 			BuyShapeMission.preferedStartID = -1;
 			BuyShapeMission.nextDifficult = DataSaver.GetInt(string.Concat(mainKeyWord, "shapeBuy"), 0);
-			if (BuyShapeMission.nextDifficult >= (int)BuyShapeMission.numTarget.Length) {
-				BuyShapeMission.nextDifficult = BuyShapeMission.nextDifficult - (int)BuyShapeMission.numTarget.Length;
+			if (BuyShapeMission.nextDifficult >= BuyShapeMission.numTarget.Length) {
+				BuyShapeMission.nextDifficult = BuyShapeMission.nextDifficult - BuyShapeMission.numTarget.Length;
 			}
 		}
 
@@ -171,7 +171,7 @@ namespace AssemblyCSharp
 
 		public static void saveData(string mainKeyWord)
 		{
-			DataSaver.SetInt(string.Concat(mainKeyWord, "shapeBuy"), BuyShapeMission.nextDifficult + (int)BuyShapeMission.numTarget.Length);
+			DataSaver.SetInt(string.Concat(mainKeyWord, "shapeBuy"), BuyShapeMission.nextDifficult + BuyShapeMission.numTarget.Length);
 		}
 
 		public override void skipThis()
@@ -188,7 +188,7 @@ namespace AssemblyCSharp
 
 		public override void start()
 		{
-			int num = BuyShapeMission.numTarget[BuyShapeMission.nextDifficult % (int)BuyShapeMission.reward.Length];
+			int num = BuyShapeMission.numTarget[BuyShapeMission.nextDifficult % BuyShapeMission.reward.Length];
 			if (BuyShapeMission.preferedStartID < 0 || BuyShapeMission.preferedStartID >= gridObjectGenerator.sortedObjects[num].Count) {
 				List<int> nums = new List<int>();
 				while (nums.Count < 1 && num <= 2) {

@@ -64,7 +64,7 @@ namespace AssemblyCSharp
 			collectible = false;
 			if(sprite != null)
 			{
-				BoxScript box = sprite.GetComponent<BoxScript>() as BoxScript;
+				BoxScript box = sprite.GetComponent<BoxScript>();
 				if(box != null)
 				{
 					box.clear();
@@ -103,7 +103,7 @@ namespace AssemblyCSharp
 					if(sprite == null)
 					{
 						sprite = pool.Pop();
-						spriteBox = sprite.GetComponent<BoxScript>() as BoxScript;
+						spriteBox = sprite.GetComponent<BoxScript>();
 					}
 					sprite.gameObject.SetActive (true);
 					spriteBox.sprite.spriteId = 182;
@@ -117,7 +117,7 @@ namespace AssemblyCSharp
 					if(sprite == null)
 					{
 						sprite = pool.Pop();
-						spriteBox = sprite.GetComponent<BoxScript>() as BoxScript;
+						spriteBox = sprite.GetComponent<BoxScript>();
 					}
 					sprite.gameObject.SetActive (true);
 					spriteBox.sprite.spriteId = 181;
@@ -131,7 +131,7 @@ namespace AssemblyCSharp
 					if(sprite == null)
 					{
 						sprite = pool.Pop();
-						spriteBox = sprite.GetComponent<BoxScript>() as BoxScript;
+						spriteBox = sprite.GetComponent<BoxScript>();
 					}
 					sprite.gameObject.SetActive (true);
 					spriteBox.sprite.spriteId = 130;
@@ -145,7 +145,7 @@ namespace AssemblyCSharp
 					if(sprite == null)
 					{
 						sprite = pool.Pop();
-						spriteBox = sprite.GetComponent<BoxScript>() as BoxScript;
+						spriteBox = sprite.GetComponent<BoxScript>();
 					}
 					sprite.gameObject.SetActive (true);
 					spriteBox.sprite.spriteId = 122;
@@ -174,7 +174,7 @@ namespace AssemblyCSharp
 					if(sprite == null)
 					{
 						sprite = pool.Pop();
-						spriteBox = sprite.GetComponent<BoxScript>() as BoxScript;
+						spriteBox = sprite.GetComponent<BoxScript>();
 					}
 					sprite.gameObject.SetActive (true);
 					spriteBox.sprite.spriteId = 153;
@@ -188,7 +188,7 @@ namespace AssemblyCSharp
 					if(sprite == null)
 					{
 						sprite = pool.Pop();
-						spriteBox = sprite.GetComponent<BoxScript>() as BoxScript;
+						spriteBox = sprite.GetComponent<BoxScript>();
 					}
 					sprite.gameObject.SetActive (true);
 					spriteBox.sprite.spriteId = 150;
@@ -202,7 +202,7 @@ namespace AssemblyCSharp
 					if(sprite == null)
 					{
 						sprite = pool.Pop();
-						spriteBox = sprite.GetComponent<BoxScript>() as BoxScript;
+						spriteBox = sprite.GetComponent<BoxScript>();
 					}
 					sprite.gameObject.SetActive (true);
 					spriteBox.sprite.spriteId = 132;
@@ -211,7 +211,7 @@ namespace AssemblyCSharp
 				
 				break;
 			case GridDataType.uncolored:
-				spriteBox = sprite.GetComponent<BoxScript>() as BoxScript;
+				spriteBox = sprite.GetComponent<BoxScript>();
 
 					if((odd && lineOdd) || (!odd && !lineOdd))
 					{
@@ -240,7 +240,7 @@ namespace AssemblyCSharp
 				}
 				break;
 			case GridDataType.bonus:
-				spriteBox = sprite.GetComponent<BoxScript>() as BoxScript;
+				spriteBox = sprite.GetComponent<BoxScript>();
 				spriteBox.sprite.spriteId = whitePixelSprite;
 				spriteBox.sprite.color = Color.white;
 				break;

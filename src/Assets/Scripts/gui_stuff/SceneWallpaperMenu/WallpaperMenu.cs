@@ -73,17 +73,17 @@ public class WallpaperMenu : MonoBehaviour
 			if (i >= this.buttons.Length - 2)
 			{
 				int num2 = i + ((i != this.buttons.Length - 2) ? 2 : 1);
-				transform.Translate(0f, (float)(-(float)(num2 / 2)) * 290f, 0f);
+				transform.Translate(0f, -(float)(num2 / 2) * 290f, 0f);
 				this.buttons[i].id = num2 / 2;
 			}
 			else if (i % 2 == 0)
 			{
-				transform.Translate(0f, (float)(-(float)(i / 2)) * 290f, 0f);
+				transform.Translate(0f, -(float)(i / 2) * 290f, 0f);
 				this.buttons[i].id = i / 2;
 			}
 			else
 			{
-				transform.Translate(2f * num, (float)(-(float)(i / 2)) * 290f, 0f);
+				transform.Translate(2f * num, -(float)(i / 2) * 290f, 0f);
 				this.buttons[i].id = -(i + 1) / 2;
 			}
 			this.buttons[i].init();

@@ -25,8 +25,7 @@ public class LanguageSwitch : MonoBehaviour
 		tk2dTextMesh[] array = this.texts;
 		for (int i = 0; i < array.Length; i++)
 		{
-			tk2dTextMesh text = array[i];
-			text.languageSwitch();
+			array[i].languageSwitch();
 		}
 	}
 

@@ -112,15 +112,13 @@ public class MenuManager : MonoBehaviour
         {
             Transform ins = Transform.Instantiate(topMenuPrefab) as Transform;
             ins.name = topMenuName;
-            var temp = ins.FindChild("Right/CoinText-Prefab");
-            gameManager.stats.allCoinsInMenus[x + 2] = temp.GetComponent<tk2dTextMesh>();
+            gameManager.stats.allCoinsInMenus[x + 2] = ins.FindChild("Right/CoinText-Prefab").GetComponent<tk2dTextMesh>();
             ins.gameObject.SetActive(false);
             topMenus.Push(ins);
 
         }
         topMenuPrefab.name = topMenuName; //chcem aby meno tohto menu sa nemenilo kvoli hladani
-        var temp2 = topMenuPrefab.FindChild("Right/CoinText-Prefab");
-        gameManager.stats.allCoinsInMenus[4] = temp2.GetComponent<tk2dTextMesh>();
+        gameManager.stats.allCoinsInMenus[4] = topMenuPrefab.FindChild("Right/CoinText-Prefab").GetComponent<tk2dTextMesh>();
         topMenuPrefab.gameObject.SetActive(false);
         topMenus.Push(topMenuPrefab);
 

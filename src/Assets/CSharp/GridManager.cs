@@ -593,8 +593,7 @@ public class GridManager : MonoBehaviour {
             {
                 if (Input.touches.Length > 0)
                 {
-                    float tmp = Input.touches[0].deltaPosition.x / camScale;
-                    lastdDiffX += tmp;
+                    lastdDiffX += Input.touches[0].deltaPosition.x / camScale;
                     if (lastdDiffX > stepSize)
                     {
                         player.move(1, 0);

@@ -113,8 +113,7 @@ public class MenuScroller : MonoBehaviour
 			if (this.transform.localPosition.y > this.maxTranslateY) {
 				d = this.maxTranslateY - this.transform.localPosition.y;
 			}
-			float single = Mathf.Lerp(0f, d, Time.deltaTime * this.moveBackMult);
-			this.transform.Translate(0f, single, 0f);
+			this.transform.Translate(0f, Mathf.Lerp(0f, d, Time.deltaTime * this.moveBackMult), 0f);
 			this.allowSwipe = (this.transform.localPosition.y >= this.minTranslateY && this.transform.localPosition.y <= this.maxTranslateY);
 			if (!this.allowSwipe) {
 				if (this.transform.localPosition.y + this.enddif > this.minTranslateY) {

@@ -278,8 +278,7 @@ public class MissionInMenusHolder : MonoBehaviour
 					} else {
 						this.missions[i].Translate(-1200f * Time.deltaTime, 0f, 0f);
 						if (this.missions[1].gameObject.activeSelf) {
-							Transform transforms = this.missionHint;
-							transforms.Translate(-1200f * Time.deltaTime, 0f, 0f);
+							this.missionHint.Translate(-1200f * Time.deltaTime, 0f, 0f);
 							return;
 						}
 					}

@@ -144,8 +144,7 @@ public partial class StatsManager : MonoBehaviour
 				}
 				stringBuilder.Append(this.noSendScores[i].score);
 				stringBuilder.Append("-");
-				string value = Math.Floor((this.noSendScores[i].timeSnap - new DateTime(1970, 1, 1, 0, 0, 0)).TotalSeconds).ToString();
-				stringBuilder.Append(value);
+				stringBuilder.Append(Math.Floor((this.noSendScores[i].timeSnap - new DateTime(1970, 1, 1, 0, 0, 0)).TotalSeconds).ToString());
 			}
 			wwwform.AddField("scores", stringBuilder.ToString());
 			StringBuilder stringBuilder2 = new StringBuilder();

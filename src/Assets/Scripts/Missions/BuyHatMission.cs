@@ -16,10 +16,8 @@ namespace AssemblyCSharp
 
 		static BuyHatMission()
 		{
-			int[] numArray = new int[] { 8, 1, 6, 5, 3, 2 };
-			BuyHatMission.numTarget = numArray;
-			int[] numArray1 = new int[] { 10, 20, 30, 40, 80, 100 };
-			BuyHatMission.reward = numArray1;
+			BuyHatMission.numTarget = new int[] { 8, 1, 6, 5, 3, 2 };
+			BuyHatMission.reward = new int[] { 10, 20, 30, 40, 80, 100 };
 			BuyHatMission.nextDifficult = 0;
 		}
 

@@ -18,10 +18,8 @@ namespace AssemblyCSharp
 
 		static BuyShapeMission()
 		{
-			int[] numArray = new int[] { 0, 2, 1, 1, 2, 2, 2 };
-			BuyShapeMission.numTarget = numArray;
-			int[] numArray1 = new int[] { 10, 20, 40, 80, 100, 120, 140 };
-			BuyShapeMission.reward = numArray1;
+			BuyShapeMission.numTarget = new int[] { 0, 2, 1, 1, 2, 2, 2 };
+			BuyShapeMission.reward = new int[] { 10, 20, 40, 80, 100, 120, 140 };
 			BuyShapeMission.nextDifficult = 0;
 			BuyShapeMission.preferedStartID = -1;
 		}

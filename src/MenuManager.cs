@@ -2366,10 +2366,10 @@ public class MenuManager : MonoBehaviour
                 gameManager.stats.dialog.okCallBack -= tryShowGlobalwallWithFB;
                 gameManager.stats.dialog.cancelCallBack -= tryShowGlobalwallWithFB;
 
-                FacebookLeaderboards fbBurstlys = pixelWallMenu.GetComponent<PixelWallMenu>().fbLeaderBoards;
+                FacebookLeaderboards leaderboards = pixelWallMenu.GetComponent<PixelWallMenu>().fbLeaderBoards;
                 long needPixels = 100;
                 List<PixelWallMenu.TearsData> tears = pixelWallMenu.GetComponent<PixelWallMenu>().tearsData;
-                long allScore = fbBurstlys.scoresAll;
+                long allScore = leaderboards.scoresAll;
                 int x;
                 for (x = 0; x < tears.Count && tears[x].limit <= allScore; x++)
                 {
@@ -2385,7 +2385,7 @@ public class MenuManager : MonoBehaviour
 
                 gameManager.stats.lastGlobalwallSee = DateTime.UtcNow;
                 gameManager.stats.dialog.initGlobalwallAferDays(string.Format(Language.Get("GLOBALWALL_STATUS_WEEK_PAINTED"),
-                Mission.addColorSymbols((fbBurstlys.playMDP - (fbBurstlys.data[fbBurstlys.meIndex].allWeekScore > 0 ? 1 : 0)).ToString()), Mission.addColorSymbols(allScore.ToString())),
+                Mission.addColorSymbols((leaderboards.playMDP - (leaderboards.data[leaderboards.meIndex].allWeekScore > 0 ? 1 : 0)).ToString()), Mission.addColorSymbols(allScore.ToString())),
                 string.Format(Language.Get("GLOBALWALL_STATUS_MORE"), Mission.addColorSymbols(needPixels.ToString())), "MENU_GLOBAL_WALL", Language.Get("LATER"),
                 (int)tears[x].rewrd, gameManager.stats.goToGlobalpixelwall, gameManager.stats.gainCoinMultiplier);
             }
@@ -2457,9 +2457,9 @@ public class MenuManager : MonoBehaviour
         else
         {
 
-            int tks4;
-            int.TryParse(str, out tks4);
-            unlockMenu.GetComponent<UnlockMenu>().prepareHat(tks4);
+            int hatId;
+            int.TryParse(str, out hatId);
+            unlockMenu.GetComponent<UnlockMenu>().prepareHat(hatId);
             initMenu(menus.unlockShow, 1, 1);
         }
     }

@@ -46,12 +46,12 @@ namespace AssemblyCSharp
 		public void resortFB (int score)
 		{
 			if (facebookPlayers.Count > 1) {
-				TickerData copMe = facebookPlayers [meFacebookPos];
-				copMe.score = score;
+				TickerData myEntry = facebookPlayers [meFacebookPos];
+				myEntry.score = score;
 				for (int i = meFacebookPos - 1; i>=0; i--) {
-					if (facebookPlayers [i].score < copMe.score) {
+					if (facebookPlayers [i].score < myEntry.score) {
 						facebookPlayers [i + 1] = facebookPlayers [i];
-						facebookPlayers [i] = copMe;
+						facebookPlayers [i] = myEntry;
 						meFacebookPos = i;
 					} else
 						break;
@@ -62,12 +62,12 @@ namespace AssemblyCSharp
 		public void resortGC (int score)
 		{
 			if (gamecenterPlayers.Count > 1) {
-				TickerData copMe = gamecenterPlayers [meGamecenterPos];
-				copMe.score = score;
+				TickerData myEntry = gamecenterPlayers [meGamecenterPos];
+				myEntry.score = score;
 				for (int i = meGamecenterPos - 1; i>=0; i--) {
-					if (gamecenterPlayers [i].score < copMe.score) {
+					if (gamecenterPlayers [i].score < myEntry.score) {
 						gamecenterPlayers [i + 1] = gamecenterPlayers [i];
-						gamecenterPlayers [i] = copMe;
+						gamecenterPlayers [i] = myEntry;
 						meGamecenterPos = i;
 					} else
 						break;
@@ -154,9 +154,9 @@ namespace AssemblyCSharp
 			public string name;
 			public int score;
 
-			public TickerData (string nam, int highScore)
+			public TickerData (string playerName, int highScore)
 			{
-				name = nam;
+				name = playerName;
 				score = highScore;
 			}
 		}

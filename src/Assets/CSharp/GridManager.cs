@@ -245,11 +245,11 @@ public class GridManager : MonoBehaviour {
 
         if (cam.ScaledResolution.y > 1136)
         {
-            int jop = Mathf.CeilToInt((cam.ScaledResolution.y - 1136) / 10);
-            lines += jop;
-            lineForObstacle += jop;
-            lineHalfMegabombUp += jop;
-            lineUp += jop;
+            int extraLines = Mathf.CeilToInt((cam.ScaledResolution.y - 1136) / 10);
+            lines += extraLines;
+            lineForObstacle += extraLines;
+            lineHalfMegabombUp += extraLines;
+            lineUp += extraLines;
         }
         
         steps = 0;
@@ -3167,7 +3167,7 @@ public class GridManager : MonoBehaviour {
         int maxW = startLine.Value.objects[startIndex].maxWidth;
         int maxH = startLine.Value.objects[startIndex].maxHeight;
 
-        int memul = 1;
+        int scoreMultiplier = 1;
         
         if (!crash && mobdID == id)
         {
@@ -3178,7 +3178,7 @@ public class GridManager : MonoBehaviour {
                 audioPlay.playPixeltastic();
                 stats.trophymanager.makeSkillMove(stats.playTime);
                 stats.skillmovesAll++;
-                if (stats.hats.equiped == (int)Hats.statuses.ninjaPixel) memul = 2;
+                if (stats.hats.equiped == (int)Hats.statuses.ninjaPixel) scoreMultiplier = 2;
             }
             lastColorTime = Time.time;
             moveAfterColor = false;
@@ -3206,12 +3206,12 @@ public class GridManager : MonoBehaviour {
 
         if (id < 1000 && id > -1)
         {
-            int addVal = stats.colorObject(1, destroyed * memul, gridObjectGenerator.names[mobdID], gridObjectGenerator.indexes[mobdID], crash, true);
+            int addVal = stats.colorObject(1, destroyed * scoreMultiplier, gridObjectGenerator.names[mobdID], gridObjectGenerator.indexes[mobdID], crash, true);
             infoTxtMesh.initAndPlay(player.playerBox[0, 0].position.x, startLine.Value.yPos + 40, Language.Get(gridObjectGenerator.names[mobdID]), 0, startIndex > player.mainPos ? TextAnchor.LowerRight : TextAnchor.LowerLeft);
             infoScoreMesh.initAndPlay(player.playerBox[0, 0].position.x, startLine.Value.yPos - 10, addVal.ToString(addScoreString), 0.15f, startIndex > player.mainPos ? TextAnchor.LowerRight : TextAnchor.LowerLeft);
             if (gridObjectGenerator.indexes[mobdID] == 29 && stats.hats.equiped == (int)Hats.statuses.ninjaPixel && !crash)
             {
-                memul = 0;
+                scoreMultiplier = 0;
                 boosterBar.setBoosterbarHalf();
                 audioPlay.playNinja();
             }
@@ -3219,7 +3219,7 @@ public class GridManager : MonoBehaviour {
             if (!crash)
             {
                 audioPlay.playColorObject(boosterBar.getFract());
-                if (boosterBar.addPixels(destroyed * memul))
+                if (boosterBar.addPixels(destroyed * scoreMultiplier))
                 {
 				    boosing = true;
                     boosterBar.resetNum = 0;
@@ -3547,7 +3547,7 @@ public class GridManager : MonoBehaviour {
 
         public void setObstacles()
         {
-            Vector3 dummy = new Vector3(GridData.posX[0], yPos, 0);
+            Vector3 cellPos = new Vector3(GridData.posX[0], yPos, 0);
             int stackSize = obstacles.Count / 2;
 			while (obstacles.Count > 0)
             {
@@ -3562,8 +3562,8 @@ public class GridManager : MonoBehaviour {
                 objects[index].Set(GridData.GridDataType.uncolored, id, true);
                 objects[index].maxWidth = w;
                 objects[index].maxHeight = h;
-                dummy.x = GridData.posX[index];
-                objects[index].sprite.position = dummy;
+                cellPos.x = GridData.posX[index];
+                objects[index].sprite.position = cellPos;
                 
                 if (collectible && stackSize == obstacles.Count)
                 {

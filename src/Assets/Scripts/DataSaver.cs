@@ -142,10 +142,10 @@ namespace AssemblyCSharp
             else
             {
                 string enc = PlayerPrefs.GetString(DataSaver.myKey, string.Empty);
-                string hs = PlayerPrefs.GetString(DataSaver.myHash, string.Empty);
-                string hsr = DataSaver.genHash(enc);
+                string savedHash = PlayerPrefs.GetString(DataSaver.myHash, string.Empty);
+                string computedHash = DataSaver.genHash(enc);
 
-                if(hs != hsr)
+                if(savedHash != computedHash)
                 {
                     parse(string.Empty);
                     loadedOK = false;

@@ -1361,15 +1361,15 @@ public class DialogContainer : MonoBehaviour
 		TF.gameObject.SetActive(true);
 		boxScriptShowed.Push(TF);
 		
-		int hatt = facebookLeaderboard.stats.hats.hats[hatId];
-		if (hatt >= 0)
+		int hatSpriteId = facebookLeaderboard.stats.hats.hats[hatId];
+		if (hatSpriteId >= 0)
 		{
 			TF = GridData.pool.Pop();
 			TF.parent = transform;
 			TF.localPosition = new Vector3(-120,-80,-0.3f);
 			TF.GetComponent<tk2dSprite>().scale = new Vector3(5,5,3);
 			TF.GetComponent<tk2dSprite>().color = Color.white;
-			TF.GetComponent<tk2dSprite>().spriteId = hatt;
+			TF.GetComponent<tk2dSprite>().spriteId = hatSpriteId;
 			TF.gameObject.SetActive(true);
 			boxScriptShowed.Push(TF);
 		}

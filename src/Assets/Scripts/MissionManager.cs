@@ -404,24 +404,24 @@ namespace AssemblyCSharp
 				MegagemMission.getScore(this.stats, firstGenDynamic < this.missionGenerated && this.missionAllowed[30] && this.missionGenerated - this.lastGenerated[30] > 15, minDif),
 				ShootMissions.getScore(this.stats, firstGenDynamic < this.missionGenerated && this.missionAllowed[31] && this.missionGenerated - this.lastGenerated[31] > 15, minDif)
 			};
-			int mav = -1;
-			int apos = -1;
+			int bestScore = -1;
+			int bestIndex = -1;
 			if (pos == 0 || pos == 1)
 			{
 				for (int i = 0; i < maxScore.Length; i++)
 				{
-					if (maxScore[i] > mav)
+					if (maxScore[i] > bestScore)
 					{
-						mav = maxScore[i];
-						apos = i;
+						bestScore = maxScore[i];
+						bestIndex = i;
 					}
 				}
-				if (apos >= 0 && UnityEngine.Random.Range(0, 50) < mav)
+				if (bestIndex >= 0 && UnityEngine.Random.Range(0, 50) < bestScore)
 				{
 					int add = UnityEngine.Random.Range(0, 50);
 					for (int j = 0; j < maxScore.Length; j++)
 					{
-						if (maxScore[j] >= 0 && maxScore[j] + add >= mav)
+						if (maxScore[j] >= 0 && maxScore[j] + add >= bestScore)
 						{
 							this.missionIndexs[this.missionForUse] = recomputeIndexses[j];
 							this.missionForUse++;

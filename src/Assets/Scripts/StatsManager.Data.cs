@@ -338,7 +338,7 @@ public partial class StatsManager : MonoBehaviour
     //nacitanie ulozenych dat (DataSaver.Load() is done in Awake)
     public void init()
     {
-        CultureInfo invc = new CultureInfo("it-IT");
+        CultureInfo savedDateCulture = new CultureInfo("it-IT");
 
         acceptedMigration = DataSaver.GetInt(migrationSaveKey, 0) == 1;
         firstRun = DataSaver.GetInt(firstRunKey, 1) == 1;
@@ -364,7 +364,7 @@ public partial class StatsManager : MonoBehaviour
 
         highPixelScore = DataSaver.GetInt(maxPaintPixels, 0);
         highWeekPixel = DataSaver.GetInt(highWeekPixelkey, 0);
-        highWeekPixelTime = loadDate(highWeekPixelTimekey, invc, DateTime.MinValue);
+        highWeekPixelTime = loadDate(highWeekPixelTimekey, savedDateCulture, DateTime.MinValue);
         deathCounter = DataSaver.GetInt(deathCounterKey, 0);
         finishedMissions = DataSaver.GetInt(finishedMissionKey, 0);
         missionsSkiped = DataSaver.GetInt(skipedMissionsKey, 0);
@@ -433,9 +433,9 @@ public partial class StatsManager : MonoBehaviour
         lastPosInLeaderboard = DataSaver.GetInt(lastPosInLeaderboardKey, -1);
         firstWeekPos = DataSaver.GetInt(firstWeekPosKey, -1);
         lvl5TearClaimed = DataSaver.GetInt(lvl5TearClaimedKey, 0);
-        lastRateDialogTime = loadDate(lastRateDialogTimeKey, invc, DateTime.MinValue);
-        lastGlobalwallSee = loadDate(lastGlobalwallSeeKey, invc, DateTime.UtcNow);
-        lastFBAddCoins = loadDate(lastBFAddCoinsKey, invc, DateTime.MinValue);
+        lastRateDialogTime = loadDate(lastRateDialogTimeKey, savedDateCulture, DateTime.MinValue);
+        lastGlobalwallSee = loadDate(lastGlobalwallSeeKey, savedDateCulture, DateTime.UtcNow);
+        lastFBAddCoins = loadDate(lastBFAddCoinsKey, savedDateCulture, DateTime.MinValue);
         if (!DateTime.TryParse(DataSaver.GetString(lastWeekEndKey, string.Empty), out lastWeekEnd))
         {
             lastWeekEnd = DateTime.MinValue;
@@ -450,7 +450,7 @@ public partial class StatsManager : MonoBehaviour
             go.isSee = DataSaver.GetInt(gridObjectSeeKey + go.name, 0) > 0;
             go.colored = DataSaver.GetInt(gridObjectColoredKey + go.name, 0);
             go.crashed = DataSaver.GetInt(gridObjectCrashKey + go.name, 0);
-            go.discountedTo = loadDate(gridObjectDiscount + go.name, invc, DateTime.MinValue);
+            go.discountedTo = loadDate(gridObjectDiscount + go.name, savedDateCulture, DateTime.MinValue);
             if (go.discountedTo < DateTime.UtcNow)
             {
                 go.discountedTo = DateTime.MinValue;
@@ -482,7 +482,7 @@ public partial class StatsManager : MonoBehaviour
         FacebookLeaderboards fbl = leaderbordsBG.GetComponent<FacebookLeaderboards>();
         fbl.tierSee = DataSaver.GetInt("tierSeeIiGlobalwall", 0);
         DateTime resetTime;
-        if (DateTime.TryParse(DataSaver.GetString(resetTimeKey, string.Empty), invc, DateTimeStyles.None, out resetTime) && resetTime > DateTime.MinValue.AddSeconds(fbl.resetAfter))
+        if (DateTime.TryParse(DataSaver.GetString(resetTimeKey, string.Empty), savedDateCulture, DateTimeStyles.None, out resetTime) && resetTime > DateTime.MinValue.AddSeconds(fbl.resetAfter))
         {
             fbl.when = resetTime.AddSeconds(-fbl.resetAfter);
         }
@@ -506,7 +506,7 @@ public partial class StatsManager : MonoBehaviour
             highWeekPixel = 0;
             lastPosInLeaderboard = -1;
         }
-        loadNoSend(invc, weekStart);
+        loadNoSend(savedDateCulture, weekStart);
 
         //missions: the three holders point at the mission panels of the missions menu
         missionManager.stats = this;

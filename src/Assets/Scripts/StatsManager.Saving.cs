@@ -215,7 +215,7 @@ public partial class StatsManager : MonoBehaviour
         DataSaver.SetString(lastWeekEndKey, lastWeekEnd.ToString());
         DataSaver.SetInt(firstWeekPosKey, firstWeekPos);
 
-        System.Globalization.CultureInfo invc = new System.Globalization.CultureInfo("it-IT");
+        System.Globalization.CultureInfo savedDateCulture = new System.Globalization.CultureInfo("it-IT");
         
         missionManager.saveMissions();
         
@@ -224,12 +224,12 @@ public partial class StatsManager : MonoBehaviour
         DataSaver.SetInt(maxPaintPixels, highPixelScore);
 
         DataSaver.SetInt(highWeekPixelkey, highWeekPixel);
-        DataSaver.SetString(highWeekPixelTimekey, highWeekPixelTime.ToString(invc));
-        DataSaver.SetString(lastRateDialogTimeKey, lastRateDialogTime.ToString(invc));
+        DataSaver.SetString(highWeekPixelTimekey, highWeekPixelTime.ToString(savedDateCulture));
+        DataSaver.SetString(lastRateDialogTimeKey, lastRateDialogTime.ToString(savedDateCulture));
 
-        DataSaver.SetString(lastGlobalwallSeeKey, lastGlobalwallSee.ToString(invc));
+        DataSaver.SetString(lastGlobalwallSeeKey, lastGlobalwallSee.ToString(savedDateCulture));
         DataSaver.SetInt(lastPosInLeaderboardKey, lastPosInLeaderboard);
-        DataSaver.SetString(resetTimeKey, leaderbordsBG.GetComponent<FacebookLeaderboards>().when.AddSeconds(leaderbordsBG.GetComponent<FacebookLeaderboards>().resetAfter).ToString(invc));
+        DataSaver.SetString(resetTimeKey, leaderbordsBG.GetComponent<FacebookLeaderboards>().when.AddSeconds(leaderbordsBG.GetComponent<FacebookLeaderboards>().resetAfter).ToString(savedDateCulture));
         DataSaver.SetInt("tierSeeIiGlobalwall", leaderbordsBG.GetComponent<FacebookLeaderboards>().tierSee);
         
         DataSaver.SetInt(coinsKey, coins);
@@ -306,7 +306,7 @@ public partial class StatsManager : MonoBehaviour
             DataSaver.SetInt(gridObjectSeeKey + gridObjectGenerator.gridObjects[i].name, gridObjectGenerator.gridObjects[i].isSee == true ? 1 : 0);
             DataSaver.SetInt(gridObjectColoredKey + gridObjectGenerator.gridObjects[i].name, gridObjectGenerator.gridObjects[i].colored);
             DataSaver.SetInt(gridObjectCrashKey + gridObjectGenerator.gridObjects[i].name, gridObjectGenerator.gridObjects[i].crashed);
-            DataSaver.SetString(gridObjectDiscount + gridObjectGenerator.gridObjects[i].name, gridObjectGenerator.gridObjects[i].discountedTo.ToString(invc));
+            DataSaver.SetString(gridObjectDiscount + gridObjectGenerator.gridObjects[i].name, gridObjectGenerator.gridObjects[i].discountedTo.ToString(savedDateCulture));
         }
 
         for (int i = 0; i < gridObjectGenerator.allowedBonuses.Length; i++)
@@ -336,11 +336,11 @@ public partial class StatsManager : MonoBehaviour
         DataSaver.SetInt(starSizeDisplayedKey, starSizeDisplayed ? 1 : 0);
 
         
-        saveNosend(invc);
+        saveNosend(savedDateCulture);
 
 
 
-        DataSaver.SetString(lastBFAddCoinsKey, lastFBAddCoins.ToString(invc));
+        DataSaver.SetString(lastBFAddCoinsKey, lastFBAddCoins.ToString(savedDateCulture));
         DataSaver.SetInt(fbConnecKey, anyConnectedToFB ? 1 : 0);
         DataSaver.SetInt(allMegagemsKey, allMegagems);
         DataSaver.SetInt(boughtShapeCreatorKey, boughtShapeCreator ? 1 : 0);
@@ -526,16 +526,16 @@ public partial class StatsManager : MonoBehaviour
         else
         {
             prewMissionCount += num;
-            int coinss = 0;
+            int rewardCoins = 0;
 
             if (aLevel < missionLevelsLimits.Length)
             {
                 addCoin(missionlsLevelRewards[aLevel] * gainCoinMultiplier, false);
-                coinss = missionlsLevelRewards[aLevel] / 3;
-                if (coinss < 10)
-                    coinss = 10;
-                if (coinss > 60)
-                    coinss = 60;
+                rewardCoins = missionlsLevelRewards[aLevel] / 3;
+                if (rewardCoins < 10)
+                    rewardCoins = 10;
+                if (rewardCoins > 60)
+                    rewardCoins = 60;
             }
            float leftSide = 0;
             if (aLevel + 1 < missionLevelsLimits.Length)
@@ -577,8 +577,8 @@ public partial class StatsManager : MonoBehaviour
                 missionLevelProgress.Commit();
             }
 
-            if (coinss > 0)
-                missionsCoinAndParticles(coinss, leftSide);
+            if (rewardCoins > 0)
+                missionsCoinAndParticles(rewardCoins, leftSide);
         }
     }
 }

@@ -271,15 +271,15 @@ public class WallPaperGenerator : MonoBehaviour {
                         mainTitle.Commit();
 
                         float gtop = cam.ScaledResolution.y / 2 - 80;
-                        float gleft = -cam.ScaledResolution.y / 2 + 40;
+                        float gbottom = -cam.ScaledResolution.y / 2 + 40;
 
-                        float gheight = gtop - gleft;
+                        float gheight = gtop - gbottom;
 
                         float ggridmarginx = 5f;
 
-                        float gow = cam.ScaledResolution.x / 2;
+                        float ghalfWidth = cam.ScaledResolution.x / 2;
 
-                        int gwallLimit = Mathf.FloorToInt((gow - ggridmarginx) / 10) - 4;
+                        int gwallLimit = Mathf.FloorToInt((ghalfWidth - ggridmarginx) / 10) - 4;
 
                         for (int i = 0; i < 10; i++)
                         {
@@ -290,7 +290,7 @@ public class WallPaperGenerator : MonoBehaviour {
                                 px = button.posXw[i];
                                 py = button.posYw[i];
                             } else {
-                                py = UnityEngine.Random.Range(0, Mathf.FloorToInt(gheight / 80)) * 20 + gleft + gheight * (i % 4) / 4;
+                                py = UnityEngine.Random.Range(0, Mathf.FloorToInt(gheight / 80)) * 20 + gbottom + gheight * (i % 4) / 4;
                                 px = UnityEngine.Random.Range(i / 5 == 0 ? (-gwallLimit - 1) / 2 : 8, i / 5 == 0 ? -9 : gwallLimit / 2) * 2 * 10 + ggridmarginx;
 
                                 button.posXw[i] = px;
@@ -536,15 +536,15 @@ public class WallPaperGenerator : MonoBehaviour {
 
                 }
                 float otop = cam.ScaledResolution.y / 2 - 80;
-                float oleft = -cam.ScaledResolution.y / 2 + 40;
+                float obottom = -cam.ScaledResolution.y / 2 + 40;
 
-                float oheight = otop - oleft;
+                float oheight = otop - obottom;
 
                 float gridmarginx = 5f;
 
-                float ow = cam.ScaledResolution.x / 2;
+                float ohalfWidth = cam.ScaledResolution.x / 2;
 
-                int wallLimit = Mathf.FloorToInt((ow - gridmarginx) / 10) - 4;
+                int wallLimit = Mathf.FloorToInt((ohalfWidth - gridmarginx) / 10) - 4;
 
                 for (int i = 0; i < pool.Count; i++)
                 {
@@ -555,7 +555,7 @@ public class WallPaperGenerator : MonoBehaviour {
                         px = button.posX[i];
                         py = button.posY[i];
                     } else {
-                        py = UnityEngine.Random.Range(0, Mathf.FloorToInt(oheight / 80)) * 20 + oleft + oheight * (i % 4) / 4;
+                        py = UnityEngine.Random.Range(0, Mathf.FloorToInt(oheight / 80)) * 20 + obottom + oheight * (i % 4) / 4;
                         px = UnityEngine.Random.Range(i / 4 == 0 ? (-wallLimit - 1) / 2 : 8, i / 4 == 0 ? -9 : wallLimit / 2) * 2 * 10 + gridmarginx;
 
                         for (int j = 0; j < boxes.Count; j++)

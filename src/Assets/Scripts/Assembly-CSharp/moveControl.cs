@@ -10,13 +10,13 @@ public class moveControl : MonoBehaviour
     public float directionX;
     public float directionY;
     private float perSecond;
-    private tk2dCameraAnchor mem;
+    private tk2dCameraAnchor anchor;
     public tk2dCamera cam;
 
     // Use this for initialization
     void Start()
     {
-        mem = GetComponent<tk2dCameraAnchor>();
+        anchor = GetComponent<tk2dCameraAnchor>();
 
         if(cam != null && cam.ScaledResolution.y < 1000)
         {
@@ -39,13 +39,13 @@ public class moveControl : MonoBehaviour
 
     public void setActive(bool active)
     {
-        if (mem == null)
+        if (anchor == null)
         {
-            mem = GetComponent<tk2dCameraAnchor>();
+            anchor = GetComponent<tk2dCameraAnchor>();
         }
         if (active == false)
         {
-            mem.SendMessage("putBack", SendMessageOptions.DontRequireReceiver);
+            anchor.SendMessage("putBack", SendMessageOptions.DontRequireReceiver);
             Transform tran = transform.FindChild("zTopMenuHolder");
             if (tran != null)
             {
@@ -60,14 +60,14 @@ public class moveControl : MonoBehaviour
                 MenuManager.topMenus.Push(tran);
             }
         }
-        mem.gameObject.SetActive(active);
+        anchor.gameObject.SetActive(active);
     }
 
     public void setPosition(float x, float y, bool resetCallback = true)
     {
         perSecond = 0;
-        mem.offset.x = (x);
-        mem.offset.y = (y);
+        anchor.offset.x = (x);
+        anchor.offset.y = (y);
         directionX = 0;
         directionY = 0;
         if (resetCallback)
@@ -80,21 +80,21 @@ public class moveControl : MonoBehaviour
     {
         TargetX = x;
         TargetY = y;
-        if (x - mem.offset.x > -0.1f && x - mem.offset.x < 0.1f)
+        if (x - anchor.offset.x > -0.1f && x - anchor.offset.x < 0.1f)
         {
             directionX = 0;
         }
         else
         {
-            directionX = Mathf.Sign(x - mem.offset.x);
+            directionX = Mathf.Sign(x - anchor.offset.x);
         }
-        if (y - mem.offset.y > -0.1f && y - mem.offset.y < 0.1f)
+        if (y - anchor.offset.y > -0.1f && y - anchor.offset.y < 0.1f)
         {
             directionY = 0;
         }
         else
         {
-            directionY = Mathf.Sign(y - mem.offset.y);
+            directionY = Mathf.Sign(y - anchor.offset.y);
         }
         perSecond = speed;
     }
@@ -112,10 +112,10 @@ public class moveControl : MonoBehaviour
             float distance = Time.deltaTime * perSecond;
             if (directionX > 0.1f)
             {
-                mem.offset.x += directionX * distance;
-                if (mem.offset.x > TargetX)
+                anchor.offset.x += directionX * distance;
+                if (anchor.offset.x > TargetX)
                 {
-                    mem.offset.x = TargetX;
+                    anchor.offset.x = TargetX;
                     directionX = 0;
                     if (cb != null && Mathf.Abs(directionY) <= 0.1f)
                     {
@@ -127,10 +127,10 @@ public class moveControl : MonoBehaviour
             }
             if (directionX < -0.1f)
             {
-                mem.offset.x += directionX * distance;
-                if (mem.offset.x < TargetX)
+                anchor.offset.x += directionX * distance;
+                if (anchor.offset.x < TargetX)
                 {
-                    mem.offset.x = TargetX;
+                    anchor.offset.x = TargetX;
                     directionX = 0;
                     if (cb != null && Mathf.Abs(directionY) <= 0.1f)
                     {
@@ -142,10 +142,10 @@ public class moveControl : MonoBehaviour
             }
             if (directionY > 0.1f)
             {
-                mem.offset.y += directionY * distance;
-                if (mem.offset.y > TargetY)
+                anchor.offset.y += directionY * distance;
+                if (anchor.offset.y > TargetY)
                 {
-                    mem.offset.y = TargetY;
+                    anchor.offset.y = TargetY;
                     directionY = 0;
                     if (cb != null && Mathf.Abs(directionX) <= 0.1f)
                     {
@@ -157,10 +157,10 @@ public class moveControl : MonoBehaviour
             }
             if (directionY < -0.1f)
             {
-                mem.offset.y += directionY * distance;
-                if (mem.offset.y < TargetY)
+                anchor.offset.y += directionY * distance;
+                if (anchor.offset.y < TargetY)
                 {
-                    mem.offset.y = TargetY;
+                    anchor.offset.y = TargetY;
                     directionY = 0;
                     if (cb != null && Mathf.Abs(directionX) <= 0.1f)
                     {

@@ -138,7 +138,7 @@ public class MainMenuUpdater : MonoBehaviour
         timeFromMenuStart = 0;
         noAdsInApp.gameObject.SetActive(false);
     }
-    public void reshowButton(float ttt = 0, bool dd = false)
+    public void reshowButton(float speed = 0, bool off = false)
     {
         if (noAdsInApp != null && menu != null)
         {

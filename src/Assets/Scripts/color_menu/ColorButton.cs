@@ -134,43 +134,43 @@ public class ColorButton : MonoBehaviour
 			shape.gameObject.SetActive(true);
 			shape.colorSafe = ColorManager.sets[col].coloredColor[0,0];
 
-			tk2dSprite shspr = GameObject.Instantiate(shape) as tk2dSprite;
+			tk2dSprite shapeCopy = GameObject.Instantiate(shape) as tk2dSprite;
 
-			shspr.transform.parent = shape.transform;
-			shspr.transform.position = shape.transform.position;
-			shspr.transform.Translate(-10, 0, 0);
-			shspr.color = ColorManager.sets[col].coloredColor[0,1];
+			shapeCopy.transform.parent = shape.transform;
+			shapeCopy.transform.position = shape.transform.position;
+			shapeCopy.transform.Translate(-10, 0, 0);
+			shapeCopy.color = ColorManager.sets[col].coloredColor[0,1];
 
-			target = shspr;
+			target = shapeCopy;
 
 			for (int i = 0; i < 4; i++)
 			{
-				shspr = GameObject.Instantiate(target) as tk2dSprite;
+				shapeCopy = GameObject.Instantiate(target) as tk2dSprite;
 				
-				shspr.transform.parent = shape.transform;
-				shspr.transform.position = shape.transform.position;
-				shspr.transform.Translate(-20 + i * 10, -10, 0);
-				shspr.colorSafe =ColorManager.sets[col].coloredColor[1,i % 2];
-				target = shspr;
+				shapeCopy.transform.parent = shape.transform;
+				shapeCopy.transform.position = shape.transform.position;
+				shapeCopy.transform.Translate(-20 + i * 10, -10, 0);
+				shapeCopy.colorSafe =ColorManager.sets[col].coloredColor[1,i % 2];
+				target = shapeCopy;
 
-				shspr = GameObject.Instantiate(target) as tk2dSprite;
+				shapeCopy = GameObject.Instantiate(target) as tk2dSprite;
 				
-				shspr.transform.parent = shape.transform;
-				shspr.transform.position = shape.transform.position;
-				shspr.transform.Translate(-20 + i * 10, -20, 0);
-				shspr.colorSafe =ColorManager.sets[col].coloredColor[0,(i + 1) % 2];
-				target = shspr;		
+				shapeCopy.transform.parent = shape.transform;
+				shapeCopy.transform.position = shape.transform.position;
+				shapeCopy.transform.Translate(-20 + i * 10, -20, 0);
+				shapeCopy.colorSafe =ColorManager.sets[col].coloredColor[0,(i + 1) % 2];
+				target = shapeCopy;		
 			}
 
 			for (int i = 0; i < 2; i++)
 			{
-				shspr = GameObject.Instantiate(target) as tk2dSprite;
+				shapeCopy = GameObject.Instantiate(target) as tk2dSprite;
 				
-				shspr.transform.parent = shape.transform;
-				shspr.transform.position = shape.transform.position;
-				shspr.transform.Translate(-10 + i * 10, -30, 0);
-				shspr.color=ColorManager.sets[col].coloredColor[1,(i + 1) % 2];
-				target = shspr;		
+				shapeCopy.transform.parent = shape.transform;
+				shapeCopy.transform.position = shape.transform.position;
+				shapeCopy.transform.Translate(-10 + i * 10, -30, 0);
+				shapeCopy.color=ColorManager.sets[col].coloredColor[1,(i + 1) % 2];
+				target = shapeCopy;		
 			}	
 			trackName.lineSpacing-=4f;	
 			trackName.color=ColorManager.sets[col].oddColor;	

@@ -771,7 +771,7 @@ public class GridManager : MonoBehaviour {
             minMoveDeltaTime = minMoveTimes[stats.sensitivitySet];
             maxMoveDeltaTime = maxMoveTimes[stats.sensitivitySet];
 			steps = 0;
-			gridObjectGenerator.init(stats.hats.equiped == 3);
+			gridObjectGenerator.init(stats.hats.equiped == (int)Hats.statuses.biggerPixel);
 			pause = false;
             pauseSprite.gameObject.SetActive (false);
 			player.isDestroyer = false;

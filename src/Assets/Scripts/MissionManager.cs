@@ -713,7 +713,7 @@ namespace AssemblyCSharp
 
 		public void init()
 		{
-			for (int i = 0; i < 34; i++)
+			for (int i = 0; i < missionCount; i++)
 			{
 				this.missionAllowed[i] = true;
 			}
@@ -1575,10 +1575,10 @@ namespace AssemblyCSharp
 						}
 						else
 						{
-							this.missionHolder[i].bg.transform.Translate(Time.deltaTime * 1800f, 0f, 0f);
+							this.missionHolder[i].bg.transform.Translate(Time.deltaTime * MissionManager.missionMoveSpeed, 0f, 0f);
 							if (i == 0 && this.tutorialMissionGenerated >= MissionManager.missionOrderTutorial.Length)
 							{
-								this.tutorialMissionHint.Translate((Time.deltaTime * 1800f), 0f, 0f);
+								this.tutorialMissionHint.Translate((Time.deltaTime * MissionManager.missionMoveSpeed), 0f, 0f);
 							}
 							if (this.missionHolder[i].bg.transform.localPosition.x > 700f)
 							{

@@ -40,7 +40,7 @@ namespace AssemblyCSharp
 
 		public override MenuManager.menus getTargetMenu()
 		{
-			return (MenuManager.menus)(this.stats.hats.equiped == this.target ? 0 : 2);
+			return this.stats.hats.equiped == this.target ? MenuManager.menus.none : MenuManager.menus.hatsShop;
 		}
 
 		public override int getTarget()

@@ -50,7 +50,7 @@ namespace AssemblyCSharp
 
 		public override MenuManager.menus getTargetMenu()
 		{
-			return (MenuManager.menus)(!this.target.bought || !this.target.equiped ? 1 : 0);
+			return !this.target.bought || !this.target.equiped ? MenuManager.menus.shapeShop : MenuManager.menus.none;
 		}
 
 		public override int getTarget()

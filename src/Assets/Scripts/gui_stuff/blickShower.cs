@@ -35,7 +35,7 @@ public class blickShower : MonoBehaviour
 		this.sprite.color = new Color(1f, 1f, 1f, 0f);
 		this.blick = 0;
 		this.time = 0f;
-		this.blickTime = 0.1f;
+		this.blickTime = blickShower.upTime;
 	}
 
 	private void Update()
@@ -50,12 +50,12 @@ public class blickShower : MonoBehaviour
 				if (color.a == 0f)
 				{
 					color.a = 1f;
-					this.blickTime = 0.15f;
+					this.blickTime = blickShower.downTime;
 				}
 				else
 				{
 					color.a = 0f;
-					this.blickTime = 0.1f;
+					this.blickTime = blickShower.upTime;
 				}
 				this.sprite.color = color;
 				this.time = 0f;
